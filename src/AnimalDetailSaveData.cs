@@ -1,0 +1,23 @@
+using System;
+
+/// <summary>
+/// 动物详细的保存数据类
+/// </summary>
+[Serializable]
+public class AnimalDetailSaveData
+{
+    /// <summary>
+    /// 友好度量
+    /// </summary>
+    public float friendlyAmount;
+
+    /// <summary>
+    /// 成长次数
+    /// </summary>
+    public int growthNum;
+
+    /// <summary>
+    /// 是否打开过开箱界面
+    /// </summary>
+    public bool isOpenPresent;
+}

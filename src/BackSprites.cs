@@ -1,0 +1,32 @@
+using DG.Tweening;
+
+using UnityEngine;
+
+public class BackSprites : MonoBehaviour
+{
+	public Color datimeColor;
+	public Color nightColor;
+
+	// Use this for initialization
+	void Start ()
+	{
+		ChangeBackObjWithTime ();
+	}
+
+	public void ChangeBackObjWithTime()
+	{
+		if (SingletonMonoBehaviour<FieldSceneManager>.Instance.dayNight ==FieldSceneManager.DayNightMode.DayTime) 
+		{
+			GetComponent<SpriteRenderer> ().color = datimeColor;
+		}
+		else
+		{
+			GetComponent<SpriteRenderer> ().color = nightColor;
+		}
+	}
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+    [RequireComponent(typeof(Rigidbody2D))]
+    [RequireComponent(typeof(BoxCollider2D))]
+public class ItemPropetyObj
+    {
+        
+    }
