@@ -170,14 +170,14 @@ public class AnimalManager : MonoBehaviour {
     {
         var superMng = SuperManager.Instance;
 
-        return superMng.languageEnum == SuperManager.Language.ja ? itemTextObj.sheets[1].list[0] : itemTextObj.sheets[1].list[1];
+        return superMng.languageEnum == SuperManager.Language.Japanese ? itemTextObj.sheets[1].list[0] : itemTextObj.sheets[1].list[1];
     }
 
     public ItemTextObj.Param GetPresentNameList()
     {
         var superMng = SuperManager.Instance;
 
-        return superMng.languageEnum == SuperManager.Language.ja ? itemTextObj.sheets[0].list[0] : itemTextObj.sheets[0].list[1];
+        return superMng.languageEnum == SuperManager.Language.Japanese ? itemTextObj.sheets[0].list[0] : itemTextObj.sheets[0].list[1];
     }
 
     /// <summary>
@@ -294,7 +294,7 @@ public class AnimalManager : MonoBehaviour {
     /// </summary>
     public void ChangeAnimalAction() {
         fieldSceneMng = SingletonMonoBehaviour<FieldSceneManager>.Instance;
-        if (fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.Field) {
+        if (fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.RegularGame) {
             ItemCache itemcache = fieldSceneMng.itemCache;
 
             ChangeSleepOdd_WithFirendly();
@@ -529,13 +529,13 @@ public class AnimalManager : MonoBehaviour {
         tran.position = FieldSceneManager.Instance.fieldPosCache.GetScreenOutRandomPos();
     }
     public void StopChaseFinger() {
-        if (currentActiveAnimal != null && fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.Field) {
+        if (currentActiveAnimal != null && fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.RegularGame) {
             currentActiveAnimal.StopChaseFingerTimer(5);
         }
     }
 
     public void StartChaseFinger() {
-        if (currentActiveAnimal != null && fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.Field) {
+        if (currentActiveAnimal != null && fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.RegularGame) {
             //リアクション中でなけｒば
             if (!currentActiveAnimal.isReActioning && !currentActiveAnimal.isReturning ) {
                 if (LotOfOdd(FieldSceneManager.Instance.fingerChaseOdd)) {

@@ -15,7 +15,7 @@ public class BackSprites : MonoBehaviour
 
 	public void ChangeBackObjWithTime()
 	{
-		if (SingletonMonoBehaviour<FieldSceneManager>.Instance.dayNight ==FieldSceneManager.DayNightMode.DayTime) 
+		if (SingletonMonoBehaviour<FieldSceneManager>.Instance.dayNight ==FieldSceneManager.DayNightEnum.Day) 
 		{
 			GetComponent<SpriteRenderer> ().color = datimeColor;
 		}

@@ -50,7 +50,7 @@ public class FilbarScript : MonoBehaviour
         startLocalPos = transform.localPosition;
         //フォントを指定。
         var lang = SingletonMonoBehaviour<SuperManager>.Instance.languageEnum;
-        if (lang == Language.Japanese)
+        if (lang == SuperManager.Language.Japanese)
         {
             percentLbl = percentLbl_jp;
             percentLbl_en.gameObject.SetActive(false);
@@ -131,7 +131,7 @@ public class FilbarScript : MonoBehaviour
     {
         SuperManager superMng = SingletonMonoBehaviour<SuperManager>.Instance;
         string _name = superMng.saveMng.LoadAnimalName();
-        percentLbl.text = superMng.languageEnum == Language.Japanese ? _name + "の進化エネルギー " + UntillNextGrowth() + "％" : _name + "'s evolve energy " + UntillNextGrowth() + "%";
+        percentLbl.text = superMng.languageEnum == SuperManager.Language.Japanese ? _name + "の進化エネルギー " + UntillNextGrowth() + "％" : _name + "'s evolve energy " + UntillNextGrowth() + "%";
     }
 
     /// <summary>

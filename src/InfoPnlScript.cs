@@ -52,7 +52,7 @@ public class InfoPnlScript : MonoBehaviour {
 
         // Row 0 of the first sheet holds Japanese text and row 1 holds English; the unused pair of
         // labels is switched off.
-        if (SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == LanguageEnum.Japanese) {
+        if (SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == SuperManager.Language.Japanese) {
             basicTextList = basicTextObj.sheets [0].list [0];
             titeleLbl = titeleLbl_jp;
             textLbl = textLbl_jp;

@@ -17,7 +17,7 @@ public class InputParent_Choice : InputObjParent
             // Replaced on both branches below, so this starting value is never shown.
             var str = "Not";
 
-            if (SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == LanguageEnum.Japanese) {
+            if (SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == SuperManager.Language.Japanese) {
                 str = answerList [i].answer;
             } else {
                 // English text is shown with no extra letter spacing; Japanese keeps the label's

@@ -306,7 +306,7 @@ public class ItemCache : MonoBehaviour
     {
         //TAPしたら。まだまだあまってるアイテムから排除してfillbarに快感をためて・・・大体のUIのカスタマイズ部分はfieldsceneManger
 
-        if (fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.Field)
+        if (fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.RegularGame)
         {
             if(fieldSceneMng.animalMng.currentActiveAnimal.isAngryStating)
             {
@@ -328,9 +328,9 @@ public class ItemCache : MonoBehaviour
     public void ForcePutItem(int num, FieldSceneManager.CloseDurationEnum duration)
     {
         FieldSceneManager fieldMng = SingletonMonoBehaviour<FieldSceneManager>.Instance;
-        if (fieldMng.currentSceneState == FieldSceneManager.SceneState.Field)
+        if (fieldMng.currentSceneState == FieldSceneManager.SceneState.RegularGame)
         {
-            if (duration == FieldSceneManager.CloseDurationEnum.OnlyGettingTreasure)
+            if (duration == FieldSceneManager.CloseDurationEnum.ShortTime)
             {
                 if (fieldMng.animalMng.currentAnimalState != AnimalManager.AnimalState.Sleep_NoItem
                     && fieldMng.animalMng.currentAnimalState != AnimalManager.AnimalState.Dance_NoItem

@@ -14,7 +14,7 @@ public class LectureFrameScript : MonoBehaviour
 	void Start ()
     {
 
-		if (SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == SuperManager.Language.JP) 
+		if (SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == SuperManager.Language.Japanese) 
         text = textObj.sheets[0].list[1].sub_0;
 		else
 		   text = textObj.sheets[0].list[2].sub_0;

@@ -49,7 +49,7 @@ public class Q_Manager : MonoBehaviour
     {
         InitObjs();
 
-        if (SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == SuperManager.LanguageEnum.Japanese)
+        if (SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == SuperManager.Language.Japanese)
         {
             basicTextList = basicTextObj.sheets[0].list[0];
             questionTextList = basicTextObj.sheets[1].list[0];
@@ -642,7 +642,7 @@ public class Q_Manager : MonoBehaviour
            {
                Debug.Log("If Dotween Callback Error Here");
 
-               if (SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.SS_PartsRoot.AnimationNo != (float)SSControllerScript.SS_AnimState.BigParty)
+               if (SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.SS_PartsRoot.AnimationNo != (float)SSControllerScript.SS_AnimState.Sleep_Dance)
                {
                    SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.ChangeAnimalSSAnim(SSControllerScript.SS_AnimState.Idle, true);
                }

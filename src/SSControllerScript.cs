@@ -507,7 +507,7 @@ public class SSControllerScript : MonoBehaviour
 		nextPutItem = null;
 	}
 		
-	public void ChangeColor_SS_Growth(float from, float to, float duration)
+	public void ChangeColor_SS_Growth(float from, float to, float duration = 0f)
 	{
 		DOVirtual.Float(from, to, duration, op => 
 		{
@@ -1160,7 +1160,7 @@ public class SSControllerScript : MonoBehaviour
 	private void ReturnNormalBgm()
 	{
 		SoundManager soundMng = SoundManager.Instance;
-		if (fieldSceneMng.dayNight == BackEnvironmentManager.EnvironmentEnum.normalBg) 
+		if (fieldSceneMng.dayNight == FieldSceneManager.DayNightEnum.Day) 
 		{
 			soundMng.ChangeBGMWithClip(fieldSceneMng.clips.normalBGM, 0.5f, soundMng.CurrentBgmVolume());
 		}
@@ -2057,9 +2057,6 @@ public class SSControllerScript : MonoBehaviour
 
         else if (fieldSceneMng.animalMng.currentAnimalState == AnimalManager.AnimalState.Sleep_NoItem)
         {
-            //タップインターバル計測
-            CountChaneTouch_Sleep();
-
             //リアクション----------
             //リアクション回数を数える                                
             animalMng.animaltouchNum++;

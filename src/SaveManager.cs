@@ -284,19 +284,19 @@ public class SaveManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Loops over as many indices as qMng.AnswersList holds and checks keys of the form Key_Answer_
-    /// plus the index, for example Key_Answer_0. Only keys that exist are added, so the result can
-    /// be shorter than AnswersList.
+    /// Loops over as many indices as qMng.AnswersList holds and checks the keys SaveAnswer writes
+    /// for the current clear count, for example Key_Answer_0_0. Only keys that exist are added, so
+    /// the result can be shorter than AnswersList.
     /// </summary>
     public List<Answer> LoadAnswerList()
     {
         List<Answer> allAnswerList = new List<Answer>();
         for (int i = 0; i < SingletonMonoBehaviour<FieldSceneManager>.Instance.qMng.AnswersList.Count; i++)
         {
-            if (ES2.Exists(Key_Answer_ + i))
+            if (ES2.Exists(Key_Answer_ + LoadClearTimes() + "_" + i))
             {
-                Debug.LogWarning(i + ES2.Load<Answer>(Key_Answer_ + i).answer);
-                allAnswerList.Add(ES2.Load<Answer>(Key_Answer_ + i));
+                Debug.LogWarning(i + ES2.Load<Answer>(Key_Answer_ + LoadClearTimes() + "_" + i).answer);
+                allAnswerList.Add(ES2.Load<Answer>(Key_Answer_ + LoadClearTimes() + "_" + i));
             }
         }
         return allAnswerList;

@@ -63,7 +63,7 @@ public class TouchManager : MonoBehaviour
 			
             if (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0))
             {
-                if (hitInfo != null && hitInfo.gameObject.tag == "ssController" && SingletonMonoBehaviour<FieldSceneManager>.Instance.currentSceneState == FieldSceneManager.SceneState.Normal && !isTouchKeepAnimal)
+                if (hitInfo != null && hitInfo.gameObject.tag == "ssController" && SingletonMonoBehaviour<FieldSceneManager>.Instance.currentSceneState == FieldSceneManager.SceneState.RegularGame && !isTouchKeepAnimal)
                 {
                     Debug.Log("Animal Touched!");
 

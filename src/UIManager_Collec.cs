@@ -68,7 +68,7 @@ public class UIManager_Collec : MonoBehaviour
 
 
 		// Language text setting.
-		if( SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == SuperManager.LanguageEnum.JP )
+		if( SingletonMonoBehaviour<SuperManager>.Instance.languageEnum == SuperManager.Language.Japanese )
 		{
 			nameLbl_Detail = nameLbl_Detail_jp;
 			nameLbl_Detail_en.gameObject.SetActive(false);

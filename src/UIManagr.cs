@@ -97,7 +97,7 @@ public class UIManagr : MonoBehaviour {
 		Debug_deleteBtn.gameObject.SetActive(SingletonMonoBehaviour<FieldSceneManager>.Instance.debug_appearDeleatBtn);
 
 		// Every language other than Japanese takes the English branch.
-		if(superMng.languageEnum == SuperManager.languageEnum_.JapaneseVersion){
+		if(superMng.languageEnum == SuperManager.Language.Japanese){
 			bornNameLbl = bornNameLbl_jp;
 			bornNameLbl_en.gameObject.SetActive(false);
 			endingNameLbl = endingNameLbl_jp;
