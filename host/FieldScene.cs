@@ -194,6 +194,7 @@ namespace Host
             animalMng.returnTimesFrequency = 3;
             animalMng.maxTouchInterval_Sleep = 1.5f;
             animalMng.limitTouchCountToAngry_Sleep = 6;
+            animalMng.limitChaneReActionTimes = 5;
             animalMng.chaneReActon_Duration = 3f;
             animalMng.sleepOdd_Full = 250; animalMng.farAwayOdd_Full = 250; animalMng.around_Full = 250; animalMng.danceOdd_Full = 250;
             animalMng.sleepOdd_Empty = 200; animalMng.smallAround_Empty = 300; animalMng.farAwayOdd_Empty = 200; animalMng.danceOdd_Empty = 300;
@@ -231,7 +232,7 @@ namespace Host
             fsm.mirilioIconMng = mirilio;
             fsm.toCollecSceneTransition = toCollec;
             fsm.reLoadTransition = reload;
-            fsm.toNextItemPointNumList = Kit.List(0, 5, 10, 15, 20, 25, 30, 35, 40);
+            fsm.toNextItemPointNumList = Kit.List(0, 5, 30, 55, 80, 105, 130, 155, 180);
             toCollec.onTransitionComplete = fsm.LoadCollecScene;
             reload.onTransitionComplete = fsm.LoadFieldScene;
             EventDelegate.Set(menuBtn.GetComponent<UIButton>().onClick, fsm.CloseScene);
@@ -387,7 +388,7 @@ namespace Host
                 s.AppendLine(string.Format("creature: {0} \"{1}\" ({2}, {3}), {4}, animation {5}{6}, at {7}, friendship {8}%{9}",
                     a.number, a.nickName, a.generation, a.animalChara, fsm.animalMng.currentAnimalState,
                     (SSControllerScript.SS_AnimState)a.SS_PartsRoot.AnimationNo, a.SS_PartsRoot.AnimationCheckPlay() ? "" : " (stopped)",
-                    (Vector2)a.transform.position, Math.Round(a.detailSaveData.friendlyAmount), a.isAngryStating ? ", angry" : ""));
+                    (Vector2)a.transform.position, Math.Round(a.detailSaveData.friendlyAmount, 1), a.isAngryStating ? ", angry" : ""));
             }
             var items = fsm.itemCache.itemList.Where(i => i.isActiveFlag && i.gameObject.activeInHierarchy).ToList();
             s.AppendLine(string.Format("items on the field: {0}{1}", items.Count,

@@ -112,7 +112,8 @@ namespace Host
             if (xy.Length == 2 && float.TryParse(xy[0], out x) && float.TryParse(xy[1], out y)) world = new Vector3(x, y, 0);
             else
             {
-                GameObject go = FieldScene.Target(target) ?? Find(target, o => o.GetComponent<Collider2D>() != null);
+                GameObject go = target == "animal" || target == "item" || target == "present" ? FieldScene.Target(target)
+                    : Find(target, o => o.activeInHierarchy && o.GetComponent<Collider2D>() != null);
                 if (go == null) { Console.WriteLine("nothing to touch: " + target); return; }
                 world = go.transform.position;
             }
@@ -123,12 +124,13 @@ namespace Host
             EngineLoop.Frame();
         }
 
-        /// <summary>Presses the NGUI button (or GUI button) whose name or caption is the one given, once it shows.</summary>
+        /// <summary>Presses the NGUI button (or GUI button) whose name or caption is the one given, once it shows and the text on screen is all typed.</summary>
         void Click(string name)
         {
             for (float waited = 0; waited <= WaitLimit; waited += EngineLoop.Step)
             {
-                GameObject button = Find(name, Clickable);
+                bool typing = EngineLoop.Objects().Any(o => o.activeInHierarchy && o.GetComponent<TypewriterEffect>() != null && o.GetComponent<TypewriterEffect>().isActive);
+                GameObject button = typing ? null : Find(name, Clickable);
                 if (button != null)
                 {
                     button.SendMessage("OnClick");

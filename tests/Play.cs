@@ -18,6 +18,8 @@ namespace Tests
         public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Errors = new List<string>();
         public Game Game;
+        /// <summary>What the start printed.</summary>
+        public string Started;
 
         public Play(string scene = "FieldScene", int seed = 1, bool debugDelete = false)
         {
@@ -35,7 +37,12 @@ namespace Tests
         public void Start(string scene = "FieldScene", int seed = 1, bool debugDelete = false)
         {
             UnityEngine.Random.InitState(seed);
-            Game = new Game(SaveFolder, scene, debugDelete);
+            TextWriter screen = Console.Out;
+            var captured = new StringWriter();
+            Console.SetOut(captured);
+            try { Game = new Game(SaveFolder, scene, debugDelete); }
+            finally { Console.SetOut(screen); }
+            Started = captured.ToString();
         }
 
         /// <summary>Runs each command line and returns what they printed.</summary>
