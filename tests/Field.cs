@@ -27,6 +27,13 @@ namespace Tests
             Save.SaveDoneLecture("Key_Lecture_SleepDrop");
         }
 
+        /// <summary>Waits (up to a minute) until the creature is in one of the states.</summary>
+        public static bool WaitFor(Play p, params AnimalManager.AnimalState[] states)
+        {
+            for (int i = 0; i < 120 && !states.Contains(State); i++) p.Do("wait 0.5");
+            return states.Contains(State);
+        }
+
         /// <summary>Time away puts items on the field.</summary>
         public static void Fill(Play p) { p.Do("pause", "away 45", "resume", "wait 1"); }
 
@@ -42,17 +49,34 @@ namespace Tests
         }
 
         /// <summary>A new game played to free play with the given form (the answers after the first pick it).</summary>
-        public static Play Grown(int growths, string answer = "Jump right in", string treasure = "Love")
+        public static Play Grown(int growths, string answer = "Jump right in", string treasure = "Love", bool lectures = false)
         {
             var p = new Play();
             Opening(p, "Pochi", treasure);
-            SkipLectures();
+            if (!lectures) SkipLectures();
             for (int q = 1; q <= growths; q++)
             {
                 CollectUntilFull(p);
                 Grow(p, "Q" + q + " " + answer);
             }
             return p;
+        }
+
+        /// <summary>From the last form with a full bar: the present, then the ending's first text.</summary>
+        public static void PresentToEnding(Play p)
+        {
+            CollectUntilFull(p);
+            p.Do("wait 15", "tap present", "click OK", "click OK", "click OK");
+        }
+
+        /// <summary>From the ending's first text: You is born, the texts, the walk and the credits, up to the question after the ending.</summary>
+        public static void EndingToQuestion(Play p)
+        {
+            p.Do("click OK", "wait 25", "click OK", "click OK", "click OK", "click OK", "click OK");
+            for (int s = 0; s < 150 && !p.Show().Contains("(T35 after credits)"); s++) p.Do("wait 1");
+            p.Do("click OK");
+            if (Save.LoadClearTimes() == 0) p.Do("click OK", "click OK");
+            p.Do("wait 3");
         }
 
         /// <summary>From a full bar with no present: lets it evolve with the answer given, to free play in its new form.</summary>

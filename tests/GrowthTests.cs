@@ -100,9 +100,8 @@ namespace Tests
         {
             using (var p = Field.Grown(6))
             {
-                Field.CollectUntilFull(p);
-                p.Do("wait 15", "tap present", "click OK", "click OK", "click OK", "click OK", "wait 25");
-                string born = p.Show();
+                Field.PresentToEnding(p);
+                string born = p.Do("click OK", "wait 25", "show");
                 Assert.Contains("creature: 7_1 \"Brave You\" (You, Brave)", born);
                 Assert.Contains("state Ending", born);
                 p.Do("click OK", "click OK", "click OK", "click OK", "click OK");
@@ -117,6 +116,30 @@ namespace Tests
                 Assert.Contains("label CreditLabel_en:", screen);
                 Assert.Equal(new[] { "Wise Amoeba", "Brave SeaBug", "Brave Fish", "Brave Amphibian", "Brave Reptile", "Brave Bird", "Brave Animal" }.OrderBy(n => n), names.OrderBy(n => n));
                 Assert.Contains("[ChoiceButton2: Start a new game]", p.Do("click OK", "click OK", "click OK", "wait 3", "show"));
+            }
+        }
+
+        [Fact]
+        public void AfterTheEndingReviewOpensTheStoreReplayPlaysItAgainAndANewGameRaisesTheGoals()
+        {
+            using (var p = Field.Grown(6))
+            {
+                Field.PresentToEnding(p);
+                Field.EndingToQuestion(p);
+                string review = p.Do("click Write a review", "click Yes", "wait 3");
+                Assert.Contains("[OpenURL] https://store.example.com/ios/creature-game", review);
+                Assert.Contains("[ChoiceButton1: Write a review]", p.Show());
+
+                p.Do("click Watch the ending again", "click Yes", "wait 3");
+                Assert.Contains("(T29 light)", p.Do("wait 3", "show"));
+                Assert.Equal(Scene.Ending, Field.Fsm.currentSceneState);
+                Field.EndingToQuestion(p);
+
+                p.Do("click Start a new game", "click Yes", "wait 5");
+                Assert.Equal(1, Field.Save.LoadClearTimes());
+                Assert.Contains("(T0 opening 1)", p.Show());
+                Assert.Equal(new[] { 0, 5, 34, 63, 92, 120, 149, 178, 207 }, Field.Fsm.toNextItemPointNumList);
+                Assert.Equal(0, Field.Save.LoadGetItemsPoint());
             }
         }
     }

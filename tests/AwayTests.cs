@@ -1,0 +1,73 @@
+using System.Linq;
+using Xunit;
+using State = AnimalManager.AnimalState;
+using Scene = FieldSceneManager.SceneState;
+
+namespace Tests
+{
+    public class AwayTests
+    {
+        [Fact]
+        public void QuittingSavesTheFieldAndANewRunSoonAfterRestoresIt()
+        {
+            using (var p = Field.Grown(1))
+            {
+                Field.Animal.StartSleep(true);
+                p.Do("wait 1", "tap animal", "wait 2", "tap animal", "wait 2");
+                int[] items = Field.Fsm.itemCache.itemList.Where(i => i.isActiveFlag || i.isCarrying || i.isDoroping).Select(i => i.itemNum).ToArray();
+                UnityEngine.Vector3 at = Field.Animal.transform.position;
+                int tapsLeft = Field.Animal.returnTapNum - Field.Fsm.animalMng.animaltouchNum;
+                float friendship = Field.Animal.detailSaveData.friendlyAmount;
+                p.Do("quit");
+
+                SaveAnimalObj saved = Field.Save.LoadCurrentAnimalData();
+                Assert.Equal(State.Sleep_NoItem, saved.animaState);
+                Assert.Equal(at, saved.currenPos);
+                Assert.Equal(tapsLeft, Field.Save.LoadReturnTapNum());
+                Assert.Equal(items, Field.Save.LoadFullItemNumList());
+                Assert.Equal(friendship, Field.Save.LoadAnimalDetailData("1_2").friendlyAmount);
+
+                p.Start();
+                p.Do("wait 1");
+                Assert.Equal(State.Sleep_NoItem, Field.State);
+                Assert.Equal(at, Field.Animal.transform.position);
+                Assert.Equal(tapsLeft, Field.Animal.returnTapNum);
+                Assert.Equal(friendship + Field.Fsm.friendlyMng.pt_ResumeOpen, Field.Animal.detailSaveData.friendlyAmount);
+                Assert.True(items.All(n => Field.Fsm.itemCache.itemList[n].isActiveFlag));
+            }
+        }
+
+        [Theory]
+        [InlineData(5, State.Sleep_NoItem, 0)]
+        [InlineData(125, State.Dance_NoItem, 1)]
+        [InlineData(600, State.Dance_NoItem, 5)]
+        public void TheTimeAwayDecidesWhatTheCreatureDoesOnResume(int minutes, State expected, int twoHours)
+        {
+            using (var p = Field.Grown(1))
+            {
+                Field.Animal.StartSleep(true);
+                p.Do("wait 1", "pause");
+                float friendship = Field.Animal.detailSaveData.friendlyAmount;
+                p.Do("away " + minutes, "resume", "wait 1");
+                Assert.Equal(expected, Field.State);
+                FriendryPointMng pt = Field.Fsm.friendlyMng;
+                float danced = expected == State.Dance_NoItem ? pt.pt_lookDance : 0f;
+                Assert.Equal(friendship + pt.pt_ResumeOpen + twoHours * pt.pt_Close_2Hour + danced, Field.Animal.detailSaveData.friendlyAmount);
+                if (minutes >= 600) Assert.Equal(Field.Fsm.animalMng.MaxDanceDuraiton, Field.Animal.returnDuration);
+                if (minutes >= 60) Assert.Equal(Field.Fsm.itemCache.itemList.Count, Field.Fsm.itemCache.itemList.Count(i => i.isActiveFlag));
+            }
+        }
+
+        [Fact]
+        public void ClearsRaiseTheGrowthGoals()
+        {
+            using (var p = new Play())
+            {
+                Field.Save.SaveClearTimes();
+                Field.Save.SaveClearTimes();
+                p.Start();
+                Assert.Equal(new[] { 0, 6, 39, 71, 104, 136, 169, 201, 233 }, Field.Fsm.toNextItemPointNumList);
+            }
+        }
+    }
+}
