@@ -213,7 +213,7 @@ namespace Host
                 string text = typing != null && typing.isActive ? label.text.Substring(0, Math.Min(typing.shownCount, label.text.Length)) + "..." : label.text;
                 s.AppendLine(string.Format("label {0}: {1}", go.name, text));
             }
-            var buttons = EngineLoop.Objects().Where(Clickable).Select(o => Caption(o) == null || Caption(o) == o.name ? "[" + o.name + "]" : "[" + o.name + ": " + Caption(o) + "]").ToList();
+            var buttons = EngineLoop.Objects().Where(Clickable).Select(o => string.IsNullOrEmpty(Caption(o)) || Caption(o) == o.name ? "[" + o.name + "]" : "[" + o.name + ": " + Caption(o) + "]").ToList();
             buttons.AddRange(EngineLoop.GuiButtons.Select(b => "[GUI: " + b + "]"));
             s.AppendLine("buttons: " + (buttons.Count == 0 ? "none" : string.Join(" ", buttons)));
             return s.ToString();
