@@ -1,8 +1,8 @@
 /*
  * The player's phone: starts the game as the app does (the persistent SuperManager object, then
  * the first scene), builds each scene Application.LoadLevel asks for, runs frames at a fixed step
- * and plays the typed commands through the engine's input: wait, tap, hold, click, type, pause,
- * resume, quit, away and show. Standard output is the screen.
+ * and plays the typed commands through the engine's input: wait, tap, hold, click, type, swipe,
+ * pause, resume, quit, away and show. Standard output is the screen.
  */
 using System;
 using System.IO;
@@ -79,6 +79,10 @@ namespace Host
                     break;
                 case "click": Click(arg); break;
                 case "type": Type(arg); break;
+                case "swipe":
+                    if (arg != "left" && arg != "right") goto default;
+                    Swipe(arg == "left" ? 1 : -1);
+                    break;
                 case "pause": EngineLoop.Broadcast("OnApplicationPause", true); EngineLoop.Frame(); break;
                 case "resume": EngineLoop.Broadcast("OnApplicationPause", false); EngineLoop.Frame(); break;
                 case "quit": EngineLoop.Broadcast("OnApplicationQuit"); Quitted = true; break;
@@ -164,6 +168,26 @@ namespace Host
             Console.WriteLine("no input field to type in");
         }
 
+        /// <summary>A drag across the scroll view, once it takes drags: its UICenterOnChild centres the next page (left) or the previous one (right).</summary>
+        void Swipe(int step)
+        {
+            for (float waited = 0; waited <= WaitLimit; waited += EngineLoop.Step)
+            {
+                UIScrollView view = UnityEngine.Object.FindObjectOfType<UIScrollView>();
+                UICenterOnChild center = view == null ? null : view.GetComponentInChildren<UICenterOnChild>();
+                if (center != null && view.enabled)
+                {
+                    Transform pages = center.transform;
+                    int index = Enumerable.Range(0, pages.childCount).FirstOrDefault(i => pages.GetChild(i).gameObject == center.centeredObject);
+                    center.CenterOn(pages.GetChild(Math.Max(0, Math.Min(pages.childCount - 1, index + step))));
+                    EngineLoop.Frame();
+                    return;
+                }
+                EngineLoop.Frame();
+            }
+            Console.WriteLine("nothing to swipe");
+        }
+
         static bool Visible(GameObject go)
         {
             if (!go.activeInHierarchy) return false;
@@ -204,6 +228,7 @@ namespace Host
             s.AppendLine("scene: " + EngineLoop.SceneName);
             FieldScene.Describe(s);
             CollecScene.Describe(s);
+            LastScene.Describe(s);
             Samples.Describe(s);
             foreach (GameObject go in EngineLoop.Objects().Where(Visible))
             {
