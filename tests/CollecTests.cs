@@ -14,7 +14,7 @@ namespace Tests
         /// <summary>Plays the opening, lets prepare change the save, then opens the collection with the field's menu button.</summary>
         static string Enter(Play p, Action prepare = null)
         {
-            OpeningTests.PlayOpening(p);
+            Field.Opening(p);
             if (prepare != null) prepare();
             return p.Do("click MenuButton", "wait 2", "show");
         }
@@ -38,12 +38,8 @@ namespace Tests
         /// <summary>A new run of the app on the collection; returns what it printed and then showed.</summary>
         static string Restart(Play p)
         {
-            TextWriter screen = Console.Out;
-            var printed = new StringWriter();
-            Console.SetOut(printed);
-            try { p.Start("CollecScene"); }
-            finally { Console.SetOut(screen); }
-            return printed + p.Do("wait 1", "show");
+            p.Start("CollecScene");
+            return p.Started + p.Do("wait 1", "show");
         }
 
         [Fact]

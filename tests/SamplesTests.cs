@@ -66,15 +66,9 @@ namespace Tests
         [Fact]
         public void MirilioWallStartsItsMediationAndTheDemoButtonsCallTheWall()
         {
-            TextWriter screen = Console.Out;
-            var started = new StringWriter();
-            Console.SetOut(started);
-            Play p;
-            try { p = new Play("Samples"); }
-            finally { Console.SetOut(screen); }
-            using (p)
+            using (var p = new Play("Samples"))
             {
-                Assert.Contains("[Mirilio] wall mediation started with media code SAMPLE-MEDIA-0001", started.ToString());
+                Assert.Contains("[Mirilio] wall mediation started with media code SAMPLE-MEDIA-0001", p.Started);
                 Assert.Equal("[Mirilio] wall shown\n[Mirilio] mediation wall shown\n", p.Do("click MirilioWall", "click MirilioMediation"));
             }
         }
