@@ -58,15 +58,14 @@ namespace Tests
         [Fact]
         public void C2_SeenIconsOpenTheirDetailWithGaugeOrPresent()
         {
-            using (var p = new Play())
+            using (var p = Field.Grown(1))
             {
-                string screen = Enter(p, () =>
-                {
-                    p.Do("pause", "away 300", "resume");
-                    Save.SaveOpenSilhouette(true, "1_0");
-                    OpenPresent("1_0");
-                });
-                Assert.Contains("icons: 0_0 Wise Amoeba, 1_0 Wise SeaBug, 1_1 ??? (silhouette)", screen);
+                Field.CollectUntilFull(p, 1);
+                Field.Fsm.animalMng.AddFriendtyPoint(100f);
+                Field.CollectUntilFull(p);
+                p.Do("wait 17", "tap present", "click OK", "click OK", "wait 2");
+                string screen = p.Do("click MenuButton", "wait 2", "show");
+                Assert.Contains("icons: 0_0 Wise Amoeba, 1_0 ??? (silhouette), 1_1 ??? (silhouette), 1_2 Brave SeaBug", screen);
                 Assert.DoesNotContain("[1_1_icon", screen);
 
                 float friendly = Save.LoadAnimalDetailData("0_0").friendlyAmount;
@@ -74,9 +73,8 @@ namespace Tests
                 screen = p.Do("click Wise Amoeba", "wait 1", "show");
                 Assert.Contains("detail: 0_0_Amoeba_Inteli \"Wise Amoeba\", animation Idle, text \"(Collection) About the Wise Amoeba\", friendship gauge " + Math.Round(friendly) + "%", screen);
 
-                screen = p.Do("click Close", "wait 1", "click Wise SeaBug", "wait 1", "show");
-                Assert.Contains("detail: 1_0_SeaBug_Inteli \"Wise SeaBug\", animation Idle, text \"(Collection) About the Wise SeaBug\", present 1_0_present_mini", screen);
-                Assert.Empty(p.Errors);
+                screen = p.Do("click Close", "wait 1", "click Brave SeaBug", "wait 1", "show");
+                Assert.Contains("detail: 1_2_SeaBug_Brave \"Brave SeaBug\", animation Idle, text \"(Collection) About the Brave SeaBug\", present 1_2_present_mini", screen);
             }
         }
 

@@ -94,5 +94,51 @@ namespace Tests
                 Assert.Equal(1, Field.Save.LoadGetItemsPoint());
             }
         }
+        [Fact]
+        public void TheMenuButtonSavesTheFieldAndOpensTheCollection()
+        {
+            using (var p = new Play())
+            {
+                Field.Opening(p);
+                p.Do("click MenuButton", "wait 0.2");
+                Assert.Equal("FieldScene", UnityEngine.EngineLoop.SceneName);
+                Assert.Contains("scene: CollecScene", p.Do("wait 2", "show"));
+                Assert.Equal(Scene.RegularGame, ES2.Load<Scene>(SaveManager.Key_QuitSceneState));
+                Assert.True(SuperManager.Instance.LoadSecondInBackGround() < 5);
+                Assert.Equal(FieldSceneManager.GrowthGeneEnum.Amoeba, Field.Save.LoadCurrentAnimalData().growthGene);
+                Assert.Empty(p.Errors);
+            }
+        }
+
+        [Fact]
+        public void TheBackgroundFollowsTheFormTheClockAndTheAnimationSetting()
+        {
+            using (var p = Field.Grown(1))
+            {
+                Assert.Contains("background: Sea (animated), cover off", p.Show());
+                BackSprites sky = Field.Fsm.backEnvironmentMng.GetComponentsInChildren<BackSprites>().First();
+                bool night = Field.Fsm.dayNight == FieldSceneManager.DayNightEnum.Night;
+                Assert.Equal(night ? sky.nightColor : sky.datimeColor, sky.GetComponent<UnityEngine.SpriteRenderer>().color);
+
+                Field.Save.SaveBackeAnimation(false);
+                p.Do("quit");
+                p.Start();
+                Assert.Contains("background: Sea (still)", p.Do("wait 1", "show"));
+            }
+        }
+
+        [Fact]
+        public void TheDebugDeleteButtonErasesTheSave()
+        {
+            using (var p = new Play(debugDelete: true))
+            {
+                Field.Opening(p);
+                p.Do("click DeleteSaveButton", "quit");
+                Assert.False(Field.Save.LoadDoneOpening());
+                Assert.Equal("NotName", Field.Save.LoadAnimalName());
+                p.Start();
+                Assert.Contains("(T0 opening 1)", p.Do("wait 3", "show"));
+            }
+        }
     }
 }
