@@ -69,5 +69,41 @@ namespace Tests
                 Assert.Equal(new[] { 0, 6, 39, 71, 104, 136, 169, 201, 233 }, Field.Fsm.toNextItemPointNumList);
             }
         }
+        [Theory]
+        [InlineData("question", "(T14 grow question)")]
+        [InlineData("loved", "(T17 loved 1)")]
+        [InlineData("present", "(T26 present event)")]
+        [InlineData("growing", "(T47 born)")]
+        [InlineData("angry", null)]
+        public void AnEventInterruptedByQuittingResumesOnTheNextRun(string interrupted, string text)
+        {
+            using (var p = Field.Grown(1))
+            {
+                if (interrupted == "angry")
+                {
+                    Field.WaitFor(p, State.Move_NoItem, State.Around_NoItem);
+                    Field.Animal.StartAngry_FarAway(true);
+                    p.Do("wait 10");
+                }
+                else
+                {
+                    Field.CollectUntilFull(p, 1);
+                    if (interrupted == "present") Field.Fsm.animalMng.AddFriendtyPoint(100f);
+                    Field.CollectUntilFull(p);
+                    p.Do("wait 2");
+                    if (interrupted == "loved") p.Do("click OK", "click Stay", "click Yes", "wait 1");
+                    if (interrupted == "growing") p.Do("click OK", "click Evolve", "click Yes", "click OK", "click Q2 Think it over", "click Yes", "wait 3");
+                }
+                p.Do("quit");
+                p.Start();
+                string screen = p.Do("wait 5", "show");
+                if (interrupted == "angry")
+                {
+                    Assert.Equal(State.FarAway_Angry, Field.State);
+                    Assert.True(Field.Fsm.animalMng.farawayAngry_Progress > 5);
+                }
+                else Assert.Contains(text, screen);
+            }
+        }
     }
 }
