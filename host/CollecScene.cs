@@ -129,14 +129,7 @@ namespace Host
             CreditManager credit = Settings(ui, basicText, csm);
             EventDelegate.Set(settings.onClick, credit.OpenCreditFrame);
 
-            MyAppsLinkMng myApps = Kit.UISprite("MyAppsFrame", ui).gameObject.AddComponent<MyAppsLinkMng>();
-            myApps.adPlace = MyAppsLinkMng.AdPlace.CollectionScene;
-            myApps.appsList = new List<MyAppLinks>();
-            for (int i = 1; i <= 2; i++)
-            {
-                UIButton app = Kit.Button("MyApp" + i, myApps.transform, "Other app " + i, myApps.GoToLinkURL, -100 + 200 * (i - 1), 0);
-                myApps.appsList.Add(new MyAppLinks { btn = app, iosUrl = "https://apps.example.com/ios/other-app-" + i, adrUrl = "https://apps.example.com/android/other-app-" + i });
-            }
+            MyAppsLinkMng myApps = Kit.MyApps(ui, MyAppsLinkMng.AdPlace.CollectionScene);
 
             // Every button but the icons (whose onClick CollecSprite replaces) clicks with a sound.
             foreach (UIButton b in new[] { back, settings, infoBtn, review, allComplete, detailClose }.Concat(info.frameSprite.GetComponentsInChildren<UIButton>(true)).Concat(credit.GetComponentsInChildren<UIButton>(true)))

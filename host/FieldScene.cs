@@ -101,14 +101,7 @@ namespace Host
             for (int i = 1; i <= 3; i++) logo.logoCList.Add(Kit.UISprite("logo_c" + i, logo.transform, -80 + 80 * i, 0));
             logo.interval = 0.2f;
 
-            MyAppsLinkMng myApps = Kit.UISprite("MyAppsFrame", ui).gameObject.AddComponent<MyAppsLinkMng>();
-            myApps.adPlace = MyAppsLinkMng.AdPlace.CautionWindow;
-            myApps.appsList = new List<MyAppLinks>();
-            for (int i = 1; i <= 2; i++)
-            {
-                UIButton app = Kit.Button("MyApp" + i, myApps.transform, "Other app " + i, myApps.GoToLinkURL, -100 + 200 * (i - 1), 0);
-                myApps.appsList.Add(new MyAppLinks { btn = app, iosUrl = "https://apps.example.com/ios/other-app-" + i, adrUrl = "https://apps.example.com/android/other-app-" + i });
-            }
+            MyAppsLinkMng myApps = Kit.MyApps(ui, MyAppsLinkMng.AdPlace.CautionWindow);
             Kit.Button("MyAppsClose", myApps.transform, "Close", myApps.ClowseWindow, 0, -120);
 
             UIButton stampBtn = Kit.Button("LineStampButton", ui, "Stamps", null, 0, -100);
