@@ -87,9 +87,8 @@ namespace Tests
                 }
                 else
                 {
-                    Field.CollectUntilFull(p, 1);
-                    if (interrupted == "present") Field.Fsm.animalMng.AddFriendtyPoint(100f);
-                    Field.CollectUntilFull(p);
+                    if (interrupted == "present") Field.CollectForPresent(p);
+                    else Field.CollectUntilFull(p);
                     p.Do("wait 2");
                     if (interrupted == "loved") p.Do("click OK", "click Stay", "click Yes", "wait 1");
                     if (interrupted == "growing") p.Do("click OK", "click Evolve", "click Yes", "click OK", "click Q2 Think it over", "click Yes", "wait 3");

@@ -60,9 +60,7 @@ namespace Tests
         {
             using (var p = Field.Grown(1))
             {
-                Field.CollectUntilFull(p, 1);
-                Field.Fsm.animalMng.AddFriendtyPoint(100f);
-                Field.CollectUntilFull(p);
+                Field.CollectForPresent(p);
                 p.Do("wait 17", "tap present", "click OK", "click OK", "wait 2");
                 string screen = p.Do("click MenuButton", "wait 2", "show");
                 Assert.Contains("icons: 0_0 Wise Amoeba, 1_0 ??? (silhouette), 1_1 ??? (silhouette), 1_2 Brave SeaBug", screen);

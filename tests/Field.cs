@@ -62,6 +62,14 @@ namespace Tests
             return p;
         }
 
+        /// <summary>Fills the bar with the creature at full friendship, so the present event begins.</summary>
+        public static void CollectForPresent(Play p)
+        {
+            CollectUntilFull(p, 1);
+            Fsm.animalMng.AddFriendtyPoint(100f);
+            CollectUntilFull(p);
+        }
+
         /// <summary>From the last form with a full bar: the present, then the ending's first text.</summary>
         public static void PresentToEnding(Play p)
         {

@@ -56,9 +56,7 @@ namespace Tests
         {
             using (var p = Field.Grown(1))
             {
-                Field.CollectUntilFull(p, 1);
-                Field.Fsm.animalMng.AddFriendtyPoint(100f);
-                Field.CollectUntilFull(p);
+                Field.CollectForPresent(p);
                 p.Do("wait 2");
                 Assert.Equal(Scene.PresentEvent, Field.Fsm.currentSceneState);
                 p.Do("wait 15");
