@@ -31,11 +31,6 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Console.WriteLine("[AdMob] interstitial shown");
         }
-        public void Destroy()
-        {
-            loaded = false;
-            Console.WriteLine("[AdMob] interstitial destroyed");
-        }
     }
 }
 

@@ -15,8 +15,6 @@ public class EMTransition : MonoBehaviour
     [NonSerialized] bool playing;
     [NonSerialized] float elapsed;
 
-    public bool isPlaying { get { return playing; } }
-
     public void Play()
     {
         playing = true;

@@ -55,12 +55,7 @@ public class Script_SpriteStudio_PartsRoot : MonoBehaviour
     public int AnimationNo { get { return animationNo; } }
     public float RateTimePlay { get { return rateTime; } }
     public bool AnimationCheckPlay() { return playing; }
-    /// <summary>For display: paused state, loops finished, and loops asked for (0 or less = endless).</summary>
-    public bool IsPaused { get { return paused; } }
-    public int LoopsDone { get { return (int)((clock + 1e-4f) / SecondsPerLoop); } }
-    public int LoopsRequested { get { return timesPlay; } }
-    /// <summary>The colour overwrite in force, or null when none is.</summary>
-    public Library_SpriteStudio.Control.ColorBlendOverwrite ColorBlend { get { return colorBlend; } }
+    int LoopsDone { get { return (int)((clock + 1e-4f) / SecondsPerLoop); } }
 
     public bool AnimationPlay(int No = -1, int TimesPlay = -1, int FrameInitial = -1, float RateTime = 0f,
         PlayStyle KindStylePlay = PlayStyle.NO_CHANGE, string LabelStart = "", int FrameOffsetStart = int.MinValue,

@@ -195,7 +195,6 @@ namespace UnityEngine
             if (StepCoroutine(c)) coroutines.Add(c);
             return c;
         }
-        internal static void StopCoroutines(MonoBehaviour owner) { coroutines.RemoveAll(c => c.owner == owner); }
 
         static bool StepCoroutine(Coroutine c)
         {

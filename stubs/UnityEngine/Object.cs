@@ -75,7 +75,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -83,10 +82,6 @@ namespace UnityEngine
             cachedTransform = new Transform();
             Attach(cachedTransform);
             EngineLoop.Register(this);
-        }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get { return cachedTransform; } }
@@ -101,7 +96,6 @@ namespace UnityEngine
                 return !destroyed;
             }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -190,8 +184,6 @@ namespace UnityEngine
         public Renderer renderer { get { return owner.GetComponent<Renderer>(); } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
@@ -213,7 +205,6 @@ namespace UnityEngine
                     EngineLoop.EnabledChanged((MonoBehaviour)this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && owner != null && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -226,14 +217,9 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
-    }
+    public class ScriptableObject : Object { }
 
     public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; internal float waitUntil; }
     public class YieldInstruction { }
@@ -242,9 +228,9 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class AsyncOperation : YieldInstruction { public bool isDone { get { return true; } } }
+    public class AsyncOperation : YieldInstruction { }
 
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -279,7 +265,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public Vector3 lossyScale
         {
@@ -297,7 +282,6 @@ namespace UnityEngine
         }
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
     }
 
     /// <summary>Builds deep clones for Object.Instantiate.</summary>
