@@ -99,12 +99,14 @@ namespace Host
 
             LogoAnimScript logo = Kit.Add<LogoAnimScript>("Logo", ui, 0, 200);
             for (int i = 1; i <= 3; i++) logo.logoCList.Add(Kit.UISprite("logo_c" + i, logo.transform, -80 + 80 * i, 0));
+            foreach (UISprite c in logo.logoCList) c.alpha = 0;
             logo.interval = 0.2f;
 
-            MyAppsLinkMng myApps = Kit.MyApps(ui, MyAppsLinkMng.AdPlace.CautionWindow);
+            // Both sit in the dialogue window, which hides them as it closes.
+            MyAppsLinkMng myApps = Kit.MyApps(textBack.transform, MyAppsLinkMng.AdPlace.CautionWindow);
             Kit.Button("MyAppsClose", myApps.transform, "Close", myApps.ClowseWindow, 0, -120);
 
-            UIButton stampBtn = Kit.Button("LineStampButton", ui, "Stamps", null, 0, -100);
+            UIButton stampBtn = Kit.Button("LineStampButton", textBack.transform, "Stamps", null, 0, -100);
             LineStampAdBtn lineStamp = stampBtn.gameObject.AddComponent<LineStampAdBtn>();
             lineStamp.stampUrl = "https://stamps.example.com/creature";
             EventDelegate.Set(stampBtn.onClick, lineStamp.PushBtn);
@@ -387,8 +389,11 @@ namespace Host
             s.AppendLine(string.Format("items on the field: {0}{1}", items.Count,
                 items.Count == 0 ? "" : " (" + string.Join(", ", items.GroupBy(i => i.GetComponent<SpriteRenderer>().sprite.name).Select(g => g.Key + " x" + g.Count())) + ")"));
             FilbarScript bar = fsm.uiMng.fillBarScript;
-            s.AppendLine(string.Format("points: {0}, to next growth {1}, bar {2}", fsm.totaltemPoints, fsm.needPoinToNextGrowth,
+            s.AppendLine(string.Format("points: {0}, to next growth {1}, bar {2}", fsm.totaltemPoints, fsm.NeedPoinToNextGrowth(),
                 bar.gameObject.activeInHierarchy ? Math.Round(bar.frontSprite.fillAmount * 100) + "% (" + bar.frontSprite.spriteName + ")" : "hidden"));
+            var signs = new Dictionary<string, GameObject> { { "whistle", fsm.uiMng.whistleSprite.gameObject }, { "hearts", fsm.animalMng.heart_present.gameObject }, { "present box", Target("present") } }
+                .Where(e => e.Value != null && e.Value.activeInHierarchy && Math.Abs(e.Value.transform.lossyScale.x) > 1e-3f && e.Value.GetComponentsInChildren<SpriteRenderer>().Any(r => r.color.a > 0.01f));
+            s.AppendLine("also shown: " + (signs.Any() ? string.Join(", ", signs.Select(e => e.Key)) : "none"));
         }
     }
 }

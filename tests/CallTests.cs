@@ -34,7 +34,7 @@ namespace Tests
                 float friendship = Field.Animal.detailSaveData.friendlyAmount;
                 string log = p.Do("click MovieAdButton", "click Yes", "wait 1");
                 Assert.True(SuperManager.Instance.playMovieAdFlag);
-                Assert.True(Field.Fsm.uiMng.whistleSprite.gameObject.activeSelf);
+                Assert.Contains("also shown: whistle", p.Show());
                 log += p.Do("wait 10");
                 Assert.Contains("[UnityAds] video", log);
                 Assert.False(SuperManager.Instance.playMovieAdFlag);
@@ -59,7 +59,7 @@ namespace Tests
                 string link = p.Do("click MyApp1");
                 Assert.Contains("[OpenURL] https://apps.example.com/ios/other-app-1", link);
                 Assert.Contains("[Analytics] event 自社広告iOS / FieldScene", link);
-                p.Do("click OK", "wait 2");
+                Assert.DoesNotContain("[MyApp", p.Do("click OK", "wait 2", "show"));
                 Assert.Equal(Scene.RegularGame, Field.Fsm.currentSceneState);
 
                 Field.Save.SaveClearTimes();

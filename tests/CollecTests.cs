@@ -111,7 +111,14 @@ namespace Tests
         {
             using (var p = new Play())
             {
-                string screen = Enter(p, Complete);
+                Field.Opening(p);
+                string early = p.Do("click MenuButton", "click All complete", "wait 2", "show");
+                Assert.Contains("scene: CollecScene", early);
+                Assert.DoesNotContain("OpenLastScene", early);
+                p.Do("click Back", "wait 2");
+
+                Complete();
+                string screen = p.Do("click MenuButton", "wait 2", "show");
                 Assert.Contains("stars: hidden; all-complete button: shown", screen);
                 Assert.Contains("AllCompleteCautionMark (pulsing)", screen);
                 Assert.Contains("scene: LastScene", p.Do("click All complete", "wait 2", "show"));
@@ -134,7 +141,7 @@ namespace Tests
                 Assert.Contains("caution marks: none", screen);
                 Assert.Contains("[InfoButton: Info]", screen);
                 Assert.DoesNotContain("Info_friendly", p.Do("click Info", "wait 1", "click InfoCloseButton", "wait 1"));
-                Assert.Contains("caution marks: none", p.Do("click Back", "wait 2", "click MenuButton", "wait 2", "show"));
+                Assert.Contains("caution marks: none", p.Do("click Back", "click MenuButton", "wait 2", "show"));
                 Assert.Empty(p.Errors);
             }
         }

@@ -70,6 +70,7 @@ namespace Tests
                 p.Do("click OK", "click OK", "type Pochi", "click Yes", "click OK", "click Love", "click Yes", "click OK", "click OK");
                 string born = p.Do("click OK", "show");
                 Assert.Contains("creature: 0_0 \"Wise Amoeba\"", born);
+                Assert.Contains("to next growth 5", born);
                 Assert.Contains("label BornNameLabel_en: Wise Amoeba", born);
                 Assert.Contains("background: UnderGround", born);
                 Assert.True(Field.Save.LoadOpenSilhouette("0_0"));
@@ -123,7 +124,7 @@ namespace Tests
                 Field.Save.SaveBackeAnimation(false);
                 p.Do("quit");
                 p.Start();
-                Assert.Contains("background: Sea (still)", p.Do("wait 1", "show"));
+                Assert.Contains("background: Sea (still), cover off, logo hidden", p.Do("wait 1", "show"));
             }
         }
 

@@ -40,7 +40,7 @@ namespace Tests
                 float friendship = Field.Animal.detailSaveData.friendlyAmount;
                 p.Do("click OK", "click Stay", "click Yes", "wait 1");
                 Assert.Equal(Scene.Loved, Field.Fsm.currentSceneState);
-                Assert.True(Field.Fsm.animalMng.heart_present.gameObject.activeSelf);
+                Assert.Contains("also shown: hearts", p.Show());
                 Assert.Contains("(T17 loved 1)", p.Do("wait 3", "show"));
                 p.Do("click OK", "click OK", "wait 3");
                 Assert.Equal(Scene.RegularGame, Field.Fsm.currentSceneState);
@@ -59,7 +59,7 @@ namespace Tests
                 Field.CollectForPresent(p);
                 p.Do("wait 2");
                 Assert.Equal(Scene.PresentEvent, Field.Fsm.currentSceneState);
-                p.Do("wait 15");
+                Assert.Contains("also shown: present box", p.Do("wait 15", "show"));
                 string opened = p.Do("tap present", "wait 2", "show");
                 Assert.Contains("Got_Present", opened);
                 Assert.Contains("(T27 got present) It brought you [b] Brave SeaBug's gift [/b]!", opened);

@@ -4,9 +4,10 @@
  * come to life, Start before an object's first Update, Update every frame, OnDisable and OnDestroy,
  * OnApplicationPause and OnApplicationQuit on demand), steps coroutines, advances the stand-ins'
  * clocks through Ticked, destroys objects at the end of the frame and loads the scene that
- * Application.LoadLevel asked for through the host's SceneBuilder. Exceptions in a message are
- * logged and the frame goes on, as in Unity. Time, Input, Application, Debug, Screen and Resources
- * are the static Unity classes the scripts read, fed from here.
+ * Application.LoadLevel asked for through the host's SceneBuilder, running its Starts before any
+ * input reaches it. Exceptions in a message are logged and the frame goes on, as in Unity. Time,
+ * Input, Application, Debug, Screen and Resources are the static Unity classes the scripts read,
+ * fed from here.
  */
 using System;
 using System.Collections;
@@ -146,7 +147,7 @@ namespace UnityEngine
                 if (b.started && b.enabledFlag && !b.destroyed && b.owner.activeInHierarchy) Invoke(b, "OnGUI");
             pendingGuiClick = null;
             ProcessDestroys();
-            if (pendingScene != null) LoadPending();
+            if (pendingScene != null) { LoadPending(); RunStarts(); }
         }
 
         /// <summary>Runs frames for the given number of seconds.</summary>
