@@ -392,7 +392,7 @@ namespace Host
             s.AppendLine(string.Format("points: {0}, to next growth {1}, bar {2}", fsm.totaltemPoints, fsm.NeedPoinToNextGrowth(),
                 bar.gameObject.activeInHierarchy ? Math.Round(bar.frontSprite.fillAmount * 100) + "% (" + bar.frontSprite.spriteName + ")" : "hidden"));
             var signs = new Dictionary<string, GameObject> { { "whistle", fsm.uiMng.whistleSprite.gameObject }, { "hearts", fsm.animalMng.heart_present.gameObject }, { "present box", Target("present") } }
-                .Where(e => e.Value != null && e.Value.activeInHierarchy && Math.Abs(e.Value.transform.lossyScale.x) > 1e-3f && e.Value.GetComponentsInChildren<SpriteRenderer>().Any(r => r.color.a > 0.01f));
+                .Where(e => e.Value != null && Game.Visible(e.Value) && e.Value.GetComponentsInChildren<SpriteRenderer>().Any(r => r.color.a > 0.01f));
             s.AppendLine("also shown: " + (signs.Any() ? string.Join(", ", signs.Select(e => e.Key)) : "none"));
         }
     }

@@ -190,7 +190,7 @@ namespace Host
             Console.WriteLine("nothing to swipe");
         }
 
-        static bool Visible(GameObject go)
+        internal static bool Visible(GameObject go)
         {
             if (!go.activeInHierarchy) return false;
             Vector3 s = go.transform.lossyScale;
