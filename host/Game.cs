@@ -128,66 +128,61 @@ namespace Host
             EngineLoop.Frame();
         }
 
-        /// <summary>Presses the NGUI button (or GUI button) whose name or caption is the one given, once it shows and the text on screen is all typed.</summary>
-        void Click(string name)
+        /// <summary>Runs frames until act finds its target and acts, then one more frame; false if WaitLimit passes first.</summary>
+        static bool Await(Func<bool> act)
         {
             for (float waited = 0; waited <= WaitLimit; waited += EngineLoop.Step)
             {
+                bool acted = act();
+                EngineLoop.Frame();
+                if (acted) return true;
+            }
+            return false;
+        }
+
+        /// <summary>Presses the NGUI button (or GUI button) whose name or caption is the one given, once it shows and the text on screen is all typed.</summary>
+        void Click(string name)
+        {
+            bool clicked = Await(() =>
+            {
                 bool typing = EngineLoop.Objects().Any(o => o.activeInHierarchy && o.GetComponent<TypewriterEffect>() != null && o.GetComponent<TypewriterEffect>().isActive);
                 GameObject button = typing ? null : Find(name, Clickable);
-                if (button != null)
-                {
-                    button.SendMessage("OnClick");
-                    EngineLoop.Frame();
-                    return;
-                }
-                if (EngineLoop.GuiButtons.Contains(name))
-                {
-                    EngineLoop.ClickGui(name);
-                    EngineLoop.Frame();
-                    return;
-                }
-                EngineLoop.Frame();
-            }
-            Console.WriteLine("no button to click: " + name);
+                if (button != null) button.SendMessage("OnClick");
+                else if (EngineLoop.GuiButtons.Contains(name)) EngineLoop.ClickGui(name);
+                else return false;
+                return true;
+            });
+            if (!clicked) Console.WriteLine("no button to click: " + name);
         }
 
         /// <summary>Types into the input field on screen, once it shows, and submits.</summary>
         void Type(string text)
         {
-            for (float waited = 0; waited <= WaitLimit; waited += EngineLoop.Step)
+            bool typed = Await(() =>
             {
                 UIInput input = EngineLoop.Objects().Where(Visible).Select(o => o.GetComponent<UIInput>()).FirstOrDefault(i => i != null);
-                if (input != null)
-                {
-                    input.value = text;
-                    input.Submit();
-                    EngineLoop.Frame();
-                    return;
-                }
-                EngineLoop.Frame();
-            }
-            Console.WriteLine("no input field to type in");
+                if (input == null) return false;
+                input.value = text;
+                input.Submit();
+                return true;
+            });
+            if (!typed) Console.WriteLine("no input field to type in");
         }
 
         /// <summary>A drag across the scroll view, once it takes drags: its UICenterOnChild centres the next page (left) or the previous one (right).</summary>
         void Swipe(int step)
         {
-            for (float waited = 0; waited <= WaitLimit; waited += EngineLoop.Step)
+            bool swiped = Await(() =>
             {
                 UIScrollView view = UnityEngine.Object.FindObjectOfType<UIScrollView>();
                 UICenterOnChild center = view == null ? null : view.GetComponentInChildren<UICenterOnChild>();
-                if (center != null && view.enabled)
-                {
-                    Transform pages = center.transform;
-                    int index = Enumerable.Range(0, pages.childCount).FirstOrDefault(i => pages.GetChild(i).gameObject == center.centeredObject);
-                    center.CenterOn(pages.GetChild(Math.Max(0, Math.Min(pages.childCount - 1, index + step))));
-                    EngineLoop.Frame();
-                    return;
-                }
-                EngineLoop.Frame();
-            }
-            Console.WriteLine("nothing to swipe");
+                if (center == null || !view.enabled) return false;
+                Transform pages = center.transform;
+                int index = Enumerable.Range(0, pages.childCount).FirstOrDefault(i => pages.GetChild(i).gameObject == center.centeredObject);
+                center.CenterOn(pages.GetChild(Math.Max(0, Math.Min(pages.childCount - 1, index + step))));
+                return true;
+            });
+            if (!swiped) Console.WriteLine("nothing to swipe");
         }
 
         internal static bool Visible(GameObject go)
