@@ -164,22 +164,14 @@ namespace Host
             Kit.Button("CreditCloseButton", frame, "Close", credit.CloseCreditFrame, 0, -300);
 
             credit.nameInputBack = Kit.UISprite("NameInputBack", credit.transform);
-            SystemTextBack textBack = credit.systemTextBack = Kit.Add<SystemTextBack>("SystemTextBack", credit.transform, 0, -300);
-            credit.systemTextLbl = textBack.sysTextLbl = Kit.Label("SystemText", textBack.transform);
-            credit.systemTypeWriter = credit.systemTextLbl.gameObject.AddComponent<TypewriterEffect>();
-            textBack.frame_top = Kit.UISprite("frame_top", textBack.transform, 0, 100);
-            textBack.frame_base = Kit.UISprite("frame_base", textBack.transform);
-            textBack.frame_btm = Kit.UISprite("frame_btm", textBack.transform, 0, -100);
+            credit.systemTextBack = Kit.TextBack(credit.transform);
+            credit.systemTextLbl = credit.systemTextBack.sysTextLbl;
+            credit.systemTypeWriter = credit.systemTextLbl.GetComponent<TypewriterEffect>();
 
-            InputParent_Area nameArea = Kit.Add<InputParent_Area>("NameArea", credit.transform);
-            nameArea.backsprite = Kit.UISprite("NameAreaBack", nameArea.transform, 0, 0, false);
-            nameArea.backsprite.gameObject.AddComponent<PopUpUIScript>();
-            UIInput nameInput = Kit.Add<UIInput>("NameInput", nameArea.backsprite.transform);
-            nameInput.gameObject.AddComponent<BoxCollider>();
-            credit.nameInputLbl = nameArea.lbl = Kit.Label("NameInputLabel", nameInput.transform);
-            nameArea.Objects.Add(nameArea.backsprite.gameObject);
-            EventDelegate.Set(nameInput.onSubmit, credit.SubmitName);
+            InputParent_Area nameArea = Kit.NameArea(credit.transform);
             credit.nameInputAreaParent = nameArea;
+            credit.nameInputLbl = nameArea.lbl;
+            EventDelegate.Set(nameArea.GetComponentInChildren<UIInput>(true).onSubmit, credit.SubmitName);
 
             credit.okBtnParent = Kit.Add<InputParent_OkBtn>("OkButtons", credit.transform);
             credit.okBtnParent.Objects.Add(Kit.PopButton("OkButton", credit.okBtnParent.transform, "OK"));

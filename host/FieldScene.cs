@@ -42,21 +42,9 @@ namespace Host
             GameObject uiroot = Kit.Obj("UIRoot");
             Transform ui = uiroot.transform;
 
-            SystemTextBack textBack = Kit.Add<SystemTextBack>("SystemTextBack", ui, 0, -300);
-            UILabel systemText = Kit.Label("SystemText", textBack.transform);
-            systemText.gameObject.AddComponent<TypewriterEffect>();
-            textBack.sysTextLbl = systemText;
-            textBack.frame_top = Kit.UISprite("frame_top", textBack.transform, 0, 100);
-            textBack.frame_base = Kit.UISprite("frame_base", textBack.transform);
-            textBack.frame_btm = Kit.UISprite("frame_btm", textBack.transform, 0, -100);
-
-            InputParent_Area nameArea = Kit.Add<InputParent_Area>("NameArea", ui);
-            nameArea.backsprite = Kit.UISprite("NameAreaBack", nameArea.transform, 0, 0, false);
-            nameArea.backsprite.gameObject.AddComponent<PopUpUIScript>();
-            UIInput nameInput = Kit.Add<UIInput>("NameInput", nameArea.backsprite.transform);
-            nameInput.gameObject.AddComponent<BoxCollider>();
-            nameArea.lbl = Kit.Label("NameInputLabel", nameInput.transform);
-            nameArea.Objects.Add(nameArea.backsprite.gameObject);
+            SystemTextBack textBack = Kit.TextBack(ui);
+            InputParent_Area nameArea = Kit.NameArea(ui);
+            UIInput nameInput = nameArea.GetComponentInChildren<UIInput>(true);
 
             InputParent_OkBtn okParent = Kit.Add<InputParent_OkBtn>("OkButtons", ui);
             okParent.Objects.Add(Kit.PopButton("OkButton", okParent.transform, "OK"));
@@ -117,7 +105,7 @@ namespace Host
             UIManagr uiMng = Kit.Add<UIManagr>("UIManager", ui);
             uiMng.systemTextBack = textBack;
             uiMng.systemTextBack_btm = textBack.frame_btm;
-            uiMng.systemTextLbl = systemText;
+            uiMng.systemTextLbl = textBack.sysTextLbl;
             uiMng.Debug_deleteBtn = deleteBtn;
             uiMng.nameInputLbl = nameArea.lbl;
             uiMng.uiInputScript = nameInput;
