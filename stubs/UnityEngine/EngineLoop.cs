@@ -147,7 +147,7 @@ namespace UnityEngine
                 if (b.started && b.enabledFlag && !b.destroyed && b.owner.activeInHierarchy) Invoke(b, "OnGUI");
             pendingGuiClick = null;
             ProcessDestroys();
-            if (pendingScene != null) { LoadPending(); RunStarts(); }
+            if (pendingScene != null) { LoadScene(pendingScene); RunStarts(); }
         }
 
         /// <summary>Runs frames for the given number of seconds.</summary>
@@ -279,8 +279,6 @@ namespace UnityEngine
             SceneName = name;
             if (SceneBuilder != null) SceneBuilder(name);
         }
-
-        static void LoadPending() { LoadScene(pendingScene); }
 
         /// <summary>Forgets every object and clock, for a fresh start of the program.</summary>
         public static void Reset()
