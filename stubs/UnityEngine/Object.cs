@@ -34,10 +34,10 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object clone = Cloner.Clone(original, null);
+            Object clone = Cloner.Clone(original);
             Transform t = clone is GameObject ? ((GameObject)clone).transform : ((Component)clone).transform;
             t.position = position;
             t.rotation = rotation;
@@ -287,16 +287,14 @@ namespace UnityEngine
     /// <summary>Builds deep clones for Object.Instantiate.</summary>
     static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             GameObject srcRoot = original is GameObject ? (GameObject)original : ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            var order = new List<GameObject>();
-            GameObject root = CloneTree(srcRoot.transform, map, order);
+            GameObject root = CloneTree(srcRoot.transform, map);
             root.name = srcRoot.name + "(Clone)";
             root.transform.localPosition = srcRoot.transform.position;
             root.transform.localScale = srcRoot.transform.lossyScale;
-            if (parent != null) root.transform.SetParent(parent, false);
             foreach (var pair in map.ToList())
                 if (pair.Key is Component && !(pair.Key is Transform))
                     CopyFields(pair.Key, pair.Value, map);
@@ -304,7 +302,7 @@ namespace UnityEngine
             return map[original];
         }
 
-        static GameObject CloneTree(Transform src, Dictionary<Object, Object> map, List<GameObject> order)
+        static GameObject CloneTree(Transform src, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(src.gameObject.name);
             go.tag = src.gameObject.tag;
@@ -315,7 +313,6 @@ namespace UnityEngine
             go.transform.localRotation = src.localRotation;
             map[src.gameObject] = go;
             map[src] = go.transform;
-            order.Add(go);
             foreach (Component c in src.gameObject.components)
             {
                 if (c is Transform || c.destroyed) continue;
@@ -326,7 +323,7 @@ namespace UnityEngine
             }
             foreach (Transform child in src.children)
             {
-                GameObject cgo = CloneTree(child, map, order);
+                GameObject cgo = CloneTree(child, map);
                 cgo.transform.parentTransform = go.transform;
                 go.transform.children.Add(cgo.transform);
             }
