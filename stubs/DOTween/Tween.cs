@@ -217,7 +217,7 @@ namespace DG.Tweening
             for (int i = 0; i < n && i < all.Count; i++)
             {
                 Tween t = all[i];
-                if (!t.active || t.owner != null) continue;
+                if (gone(t)) continue;
                 UnityEngine.Object u = t.target as UnityEngine.Object;
                 if (!ReferenceEquals(u, null) && u == null) { t.active = false; continue; }
                 if (!t.playing) continue;
