@@ -9,8 +9,6 @@ namespace Tests
     {
         static readonly string[] Numbers = "0_0 1_0 1_1 1_2 2_0 2_1 2_2 3_0 3_1 3_2 4_0 4_1 4_2 5_0 5_1 5_2 6_0 6_1 6_2".Split(' ');
 
-        static SaveManager Save { get { return SuperManager.Instance.saveMng; } }
-
         /// <summary>Plays the opening, lets prepare change the save, then opens the collection with the field's menu button.</summary>
         static string Enter(Play p, Action prepare = null)
         {
@@ -28,9 +26,9 @@ namespace Tests
         /// <summary>A whole collection, in the field: a clear, every silhouette and every present open.</summary>
         static void Complete()
         {
-            Save.SaveClearTimes();
+            Field.Save.SaveClearTimes();
             foreach (string n in Numbers.Skip(1)) OpenPresent(n);
-            foreach (string n in Numbers) Save.SaveOpenSilhouette(true, n);
+            foreach (string n in Numbers) Field.Save.SaveOpenSilhouette(true, n);
             // The field saves its creature's record (SaveAnimalDetailData) as it closes.
             FieldSceneManager.Instance.animalMng.currentActiveAnimal.detailSaveData.isOpenPresent = true;
         }
@@ -47,7 +45,7 @@ namespace Tests
         {
             using (var p = new Play())
             {
-                string screen = Enter(p, () => Save.SaveCollecPage(1));
+                string screen = Enter(p, () => Field.Save.SaveCollecPage(1));
                 Assert.Contains("[Analytics] appview Collection", screen);
                 Assert.Contains("collection: page 2 of 2, detail closed", screen);
                 Assert.Contains("icons: 4_0 ??? (silhouette), 4_1 ??? (silhouette)", screen);
@@ -66,7 +64,7 @@ namespace Tests
                 Assert.Contains("icons: 0_0 Wise Amoeba, 1_0 ??? (silhouette), 1_1 ??? (silhouette), 1_2 Brave SeaBug", screen);
                 Assert.DoesNotContain("[1_1_icon", screen);
 
-                float friendly = Save.LoadAnimalDetailData("0_0").friendlyAmount;
+                float friendly = Field.Save.LoadAnimalDetailData("0_0").friendlyAmount;
                 Assert.True(friendly > 0);
                 screen = p.Do("click Wise Amoeba", "wait 1", "show");
                 Assert.Contains("detail: 0_0_Amoeba_Inteli \"Wise Amoeba\", animation Idle, text \"(Collection) About the Wise Amoeba\", friendship gauge " + Math.Round(friendly) + "%", screen);
@@ -98,7 +96,7 @@ namespace Tests
             {
                 Enter(p);
                 string screen = p.Do("swipe left", "click Back", "wait 2", "show");
-                Assert.Equal(1, Save.LoadCollecPageAtClosed());
+                Assert.Equal(1, Field.Save.LoadCollecPageAtClosed());
                 Assert.Contains("scene: FieldScene", screen);
                 Assert.Contains("state RegularGame", screen);
                 Assert.Contains("creature: 0_0 \"Wise Amoeba\"", screen);
@@ -131,7 +129,7 @@ namespace Tests
         {
             using (var p = new Play())
             {
-                Assert.Contains("caution marks: InfoCautionMark (pulsing)", Enter(p, () => Save.SaveClearTimes()));
+                Assert.Contains("caution marks: InfoCautionMark (pulsing)", Enter(p, () => Field.Save.SaveClearTimes()));
                 string screen = p.Do("click Info", "wait 1", "show");
                 Assert.Contains("[Analytics] event User / Info_friendly / Open / 1", screen);
                 Assert.Contains("label InfoTitle_en: (T56 info title) About friendship", screen);
@@ -161,18 +159,18 @@ namespace Tests
                 Assert.Contains("Change the name to Taro?", p.Do("type Taro", "wait 3", "show"));
                 Assert.Contains("label SystemText: (T54 rename prompt)", p.Do("click No", "wait 3", "show"));
                 p.Do("click Cancel", "wait 1");
-                Assert.Equal("Pochi", Save.LoadAnimalName());
+                Assert.Equal("Pochi", Field.Save.LoadAnimalName());
                 screen = p.Do("click Rename", "wait 3", "type Jiro", "wait 3", "click Yes", "wait 1", "show");
                 Assert.Contains("label CurrentNameLabel: Jiro", screen);
-                Assert.Equal("Jiro", Save.LoadAnimalName());
+                Assert.Equal("Jiro", Field.Save.LoadAnimalName());
 
                 screen = p.Do("click BgmUpButton", "click BgmUpButton", "click SeDownButton", "click SeDownButton", "click SeDownButton", "click AnimationToggle", "show");
                 Assert.Contains("settings: sound BGM 3, SE 0; background animation off", screen);
                 Assert.Contains("label BgmVolumeLabel: 3", screen);
                 Assert.Contains("label SeVolumeLabel: 0", screen);
-                Assert.Equal(3, Save.LoadChangeBGM());
-                Assert.Equal(0, Save.LoadChangeSE());
-                Assert.False(Save.LoadBackAnimation());
+                Assert.Equal(3, Field.Save.LoadChangeBGM());
+                Assert.Equal(0, Field.Save.LoadChangeSE());
+                Assert.False(Field.Save.LoadBackAnimation());
 
                 Assert.Contains("[OpenURL] instagram://user?username=melvabex", p.Do("click Instagram"));
                 Assert.Contains("buttons: [0_0_icon: Wise Amoeba]", p.Do("click CreditCloseButton", "wait 1", "show"));
@@ -200,7 +198,7 @@ namespace Tests
                 string screen = p.Do("click All complete", "wait 2", "show");
                 Assert.Contains("last scene: 19 creatures, 19 dancing, melody notes shown on 0", screen);
                 Assert.Contains("[Analytics] event User / ClearStarNum / OpenLastScene!! / 1", screen);
-                Assert.True(Save.LoadCautionMark(1));
+                Assert.True(Field.Save.LoadCautionMark(1));
 
                 screen = p.Do("click Back", "wait 2", "show");
                 Assert.Contains("all-complete button: shown", screen);
@@ -230,14 +228,14 @@ namespace Tests
                 Assert.Contains("label CautionLabel", screen);
                 Assert.DoesNotContain("[InfoButton", screen);
 
-                Save.SaveClearTimes();
+                Field.Save.SaveClearTimes();
                 screen = Restart(p);
                 Assert.Contains("[Analytics] event User / ClearStarNum / Star1 / 1", screen);
                 Assert.Contains("stars: gold, grey; all-complete button: none", screen);
                 Assert.DoesNotContain("label CautionLabel", screen);
                 Assert.DoesNotContain("ClearStarNum", Restart(p));
 
-                foreach (string n in Numbers) Save.SaveOpenSilhouette(true, n);
+                foreach (string n in Numbers) Field.Save.SaveOpenSilhouette(true, n);
                 screen = Restart(p);
                 Assert.Contains("stars: gold, gold; all-complete button: none", screen);
                 Assert.Contains("Star2", screen);
@@ -249,7 +247,7 @@ namespace Tests
                 Assert.Contains("AllCompleteCautionMark (pulsing)", screen);
                 Assert.Contains("Star3", screen);
 
-                Save.SaveCautionMark(1);
+                Field.Save.SaveCautionMark(1);
                 screen = Restart(p);
                 Assert.Contains("all-complete button: shown", screen);
                 Assert.DoesNotContain("AllCompleteCautionMark", screen);
