@@ -97,12 +97,15 @@ namespace Host
         }
 
         /// <summary>Runs a command and returns what it printed, for tests.</summary>
-        public string Do(string line)
+        public string Do(string line) { return Capture(() => Run(line)); }
+
+        /// <summary>What the action printed to standard output, kept off the screen.</summary>
+        public static string Capture(Action run)
         {
             TextWriter screen = Console.Out;
             var captured = new StringWriter();
             Console.SetOut(captured);
-            try { Run(line); }
+            try { run(); }
             finally { Console.SetOut(screen); }
             return captured.ToString();
         }

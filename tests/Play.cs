@@ -37,12 +37,7 @@ namespace Tests
         public void Start(string scene = "FieldScene", int seed = 1, bool debugDelete = false)
         {
             UnityEngine.Random.InitState(seed);
-            TextWriter screen = Console.Out;
-            var captured = new StringWriter();
-            Console.SetOut(captured);
-            try { Game = new Game(SaveFolder, scene, debugDelete); }
-            finally { Console.SetOut(screen); }
-            Started = captured.ToString();
+            Started = Game.Capture(() => Game = new Game(SaveFolder, scene, debugDelete));
         }
 
         /// <summary>Runs each command line and returns what they printed.</summary>
