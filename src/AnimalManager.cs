@@ -818,6 +818,7 @@ public class AnimalManager : MonoBehaviour {
 	public Q_Manager.Chara TopManyChara() {
 		var charaEnum = Q_Manager.Chara.Nothing;
 		var _dic = new Dictionary<Q_Manager.Chara, int>();
+		trustNum = brabeNum = inteliNum = 0;
 
         var finalAns = SuperManager.Instance.saveMng.LoadAnswer(Q_Manager.Q_enum.ToAnimal);
 		Q_Manager.Chara finalChara = finalAns.chara;

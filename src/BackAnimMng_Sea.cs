@@ -26,22 +26,28 @@ public class BackAnimMng_Sea : BackAnimManager
 		{
 			base.StartAnim ();
 
+			wavetop1.transform.DOKill();
 			Vector2 wavetop1_pos = wavetop1.transform.position;
 			wavetop1.transform.DOJump (new Vector2(wavetop1_pos.x + 100, wavetop1_pos.y), wavetop1_pos.y - 10, 1, 2.5f, false).SetEase (Ease.InOutQuad).SetLoops(-1,LoopType.Yoyo);
 
+			wavetop2.transform.DOKill();
 			Vector2 wavetop2_pos = wavetop2.transform.position;
 			wavetop2.transform.DOJump (new Vector2(wavetop2_pos.x - 100, wavetop2_pos.y), wavetop2_pos.y - 20, 1, 2.5f, false).SetEase (Ease.InOutQuad).SetLoops(-1,LoopType.Yoyo);
 
+			wavetop3.transform.DOKill();
 			Vector2 wavetop3_pos = wavetop3.transform.position;
 			wavetop3.transform.DOJump (new Vector2(wavetop3_pos.x + 100, wavetop3_pos.y), wavetop3_pos.y - 30, 1, 2.5f, false).SetEase (Ease.InOutQuad).SetLoops(-1,LoopType.Yoyo);
 
 
+			wavetop1_far.transform.DOKill();
 			Vector2 wavefar1_pos = wavetop1_far.transform.position;
 			wavetop1_far.transform.DOJump (new Vector2(wavefar1_pos.x + 50, wavefar1_pos.y), wavefar1_pos.y - 5, 1, 2.5f, false).SetEase (Ease.InOutQuad).SetLoops(-1,LoopType.Yoyo);
 
+			wavetop2_far.transform.DOKill();
 			Vector2 wavefar2_pos = wavetop2_far.transform.position;
 			wavetop2_far.transform.DOJump (new Vector2(wavefar2_pos.x - 50, wavefar2_pos.y), wavefar2_pos.y - 10, 1, 2.5f, false).SetEase (Ease.InOutQuad).SetLoops(-1,LoopType.Yoyo);
 
+			wavetop3_far.transform.DOKill();
 			Vector2 wavefar3_pos = wavetop3_far.transform.position;
 			wavetop3_far.transform.DOJump (new Vector2(wavefar3_pos.x + 50, wavefar3_pos.y), wavefar3_pos.y - 15, 1, 2.5f, false).SetEase (Ease.InOutQuad).SetLoops(-1,LoopType.Yoyo);
 

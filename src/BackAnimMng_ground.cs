@@ -26,10 +26,12 @@ public class BackAnimMng_ground : BackAnimManager
 		base.StartAnim ();
 
 		foreach (var flower_2th in flower_2thParents) {
+			flower_2th.transform.DOKill();
 			flower_2th.transform.DORotate( new Vector3 (0, 0, 7), 4f).SetLoops(-1, LoopType.Yoyo);
 			flower_2th.transform.DOScale( new Vector2 (1f, 0.85f), 2f).SetLoops(-1, LoopType.Yoyo);
 		}
 		foreach (var flower_1th in flower_1thParents) {
+			flower_1th.transform.DOKill();
 			flower_1th.transform.DORotate( new Vector3 (0, 0, -7), 4f).SetLoops(-1, LoopType.Yoyo);
 			flower_1th.transform.DOScale( new Vector2 (1f, 0.85f), 2f).SetLoops(-1, LoopType.Yoyo);
 		}

@@ -46,16 +46,14 @@ public class BarEmptyPtcParent : MonoBehaviour
 
 			emptyPtcsList [i].Play ();
 
+			int k = i;
 			Sequence seq = DOTween.Sequence ();
 			seq.AppendInterval (delay * i).Append (emptyPtcsList[i].transform.DOMove (goal, 1.8f).SetEase (Ease.InQuad)).AppendInterval (4f)
 				.AppendCallback(()=>{
 					Debug.Log("If Dotween Callback Error Here");
-					for (int j = 0; j < emptyPtcsList.Count; j++) 
-					{
-						emptyPtcsList[j].gameObject.SetActive(false);
-						emptyPtcsList[j].gameObject.SetActive(true);
-						emptyPtcsList[j].transform.position = posList[j];
-					}
+					emptyPtcsList[k].gameObject.SetActive(false);
+					emptyPtcsList[k].gameObject.SetActive(true);
+					emptyPtcsList[k].transform.position = posList[k];
 				});
 		}
 	}

@@ -151,7 +151,7 @@ public class CreditManager : MonoBehaviour {
 	// このスクリプトのObjを非アクティブにする
 	public void InactiveFame(){
 		this.backSprite.color = new Color (this.backSprite.color.r, this.backSprite.color.g, this.backSprite.color.b, 0);
-		this.nameInputBack.color = new Color (this.backSprite.color.r, this.backSprite.color.g, this.backSprite.color.b, 0);
+		this.nameInputBack.color = new Color (this.nameInputBack.color.r, this.nameInputBack.color.g, this.nameInputBack.color.b, 0);
 		this.frameSprite.transform.localScale = new Vector3(0,1,1);
 
 		// 全部のボタンを非アクティブに

@@ -199,7 +199,7 @@ public class FieldSceneManager : SingletonMonoBehaviour<FieldSceneManager>
             DayNightEnum stockEnum;
             //夜間なら背景を変える。
             System.DateTime dt = System.DateTime.Now;
-            if (dt.Hour > 19 || dt.Hour < 6)
+            if (dt.Hour > 19 || dt.Hour < 4)
             {
                 stockEnum = DayNightEnum.Night;
             }

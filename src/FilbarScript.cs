@@ -232,7 +232,7 @@ public class FilbarScript : MonoBehaviour
         {
             if (frontSprite.fillAmount < 1)
             {
-                frontSprite.fillAmount = frontSprite.fillAmount + (fillSpeedParSecond / 60);
+                frontSprite.fillAmount = frontSprite.fillAmount + (fillSpeedParSecond * Time.deltaTime);
                 if (frontSprite.fillAmount >= 1)
                 {
                     filledAmount = 1;
@@ -240,11 +240,15 @@ public class FilbarScript : MonoBehaviour
                     Fill();
                 }
             }
+            else
+            {
+                forceFill = false;
+            }
         }
 
         if (forceZero)
         {
-            frontSprite.fillAmount = frontSprite.fillAmount - (fillSpeedParSecond / 60);
+            frontSprite.fillAmount = frontSprite.fillAmount - (fillSpeedParSecond * Time.deltaTime);
             if (frontSprite.fillAmount <= 0)
             {
                 filledAmount = 0;

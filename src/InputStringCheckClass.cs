@@ -18,7 +18,7 @@ public class InputStringCheckClass : MonoBehaviour
         // 各文字のかな判定を実施
         foreach (char s in str) {
             if (!IsHiragana (s) && !IsKatakana (s) && !IsAsciiDigit (s) &&
-                !IsFullwidthDigit (s) && !IsUpperLatin (s) && !IsLowerLatin (s) && IsSpace (s)) {
+                !IsFullwidthDigit (s) && !IsUpperLatin (s) && !IsLowerLatin (s) && !IsSpace (s)) {
                 return false;
             }
         }
@@ -28,7 +28,7 @@ public class InputStringCheckClass : MonoBehaviour
 
     public static bool IsSpace (char c)
     {
-        return c != 0x3000 || c != ' ';
+        return c == 0x3000 || c == ' ';
 
     }
 

@@ -149,6 +149,7 @@ public enum PutWayEnum
  
       shadow.gameObject.SetActive(false);
       DOTween.Kill(shadow.transform);
+      DOTween.Kill(itemDotweenId + myNumber);
     }
 
   
@@ -156,6 +157,7 @@ public enum PutWayEnum
     {
       this.gameObject.SetActive(false);
       DOTween.Kill(transform, true);
+      DOTween.Kill(itemDotweenId + myNumber);
       shadow.gameObject.SetActive(false);
       isActiveFlag = false;
       isActiveFlag_Returned = false;
@@ -166,6 +168,7 @@ public enum PutWayEnum
     {
       this.gameObject.SetActive(false);      
       DOTween.Kill(this.transform, true);
+      DOTween.Kill(itemDotweenId + myNumber);
       shadow.gameObject.SetActive(false);
       isActiveFlag = false;
       isActiveFlag_Returned = false;
@@ -274,6 +277,7 @@ public enum PutWayEnum
         if (isAd) {
           AdFadeOut();          
           shadow.gameObject.SetActive(false);
+          GameObject.Destroy(ptcclone.gameObject, ptcclone.GetComponent<ParticleSystem>().startLifetime);
           return;
         }
         
@@ -334,7 +338,7 @@ public enum PutWayEnum
               
               this.transform.position = startPos;
               this.transform.localScale = new Vector2 (0.5f, 0.5f);
-              this.transform.rotation = new Quaternion(0, 0, 0, 0);
+              this.transform.rotation = Quaternion.identity;
               GetComponent<Rigidbody2D>().isKinematic = true;
               
               this.gameObject.SetActive(false);              

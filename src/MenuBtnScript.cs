@@ -46,7 +46,7 @@ public class MenuBtnScript : MonoBehaviour
     seq.Append(transform.DOLocalMove(new Vector2(startLocalPos.x - slideOutXpos, startLocalPos.y), 0.2f))
        .AppendCallback(
           () => {
-            GetComponent<UIButton>().isEnabled = true;
+            GetComponent<UIButton>().isEnabled = false;
             isAppear = false;
           }
        );

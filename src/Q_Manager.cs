@@ -660,10 +660,10 @@ public class Q_Manager : MonoBehaviour
 
     private void NoGrowthChoiceSetting()
     {
-        SingletonMonoBehaviour<SuperManager>.Instance.saveMng.SaveAnimalDetailData();
         FieldSceneManager fieldMng = SingletonMonoBehaviour<FieldSceneManager>.Instance;
         fieldMng.animalMng.currentActiveAnimal.detailSaveData.growthNum++;//成長回数追加
         fieldMng.animalMng.AddFriendtyPoint(fieldMng.friendlyMng.pt_doneGrowth); //好感度追加
+        SingletonMonoBehaviour<SuperManager>.Instance.saveMng.SaveAnimalDetailData();
         fieldMng.ChangeSceneState(FieldSceneManager.SceneState.Loved);
     }
 

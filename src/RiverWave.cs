@@ -21,7 +21,7 @@ public class RiverWave : MonoBehaviour
     {
         Vector3 localPos = transform.localPosition;
 
-        DOTween.Sequence()
+        DOTween.Sequence().SetLink(gameObject)
            .Append(transform.DOLocalMove(endPos, Vector3.Distance(localPos, endPos) / speed).SetEase(Ease.Linear))
            .AppendCallback(() =>
            {

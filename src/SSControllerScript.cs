@@ -1048,7 +1048,7 @@ public class SSControllerScript : MonoBehaviour
                         SS_PartsRoot.AnimationPlay(0, 1);
                         surpriseSprite.color = new Color(1f, 1f, 1f, 1f);
                     })
-                    .Append(transform.DOJump(transform.position, transform.position.y + 25f, 1, 0.2f))
+                    .Append(transform.DOJump(transform.position, 25f, 1, 0.2f))
                     .AppendInterval(surpriseAppearInterval)
                     .Append(surpriseSprite.DOFade(0f, 0.4f))
                     .AppendCallback(() =>
@@ -1069,7 +1069,7 @@ public class SSControllerScript : MonoBehaviour
                     surpriseSprite.color = new Color(1f, 1f, 1f, 1f);
 
                     surpriseSeq
-                        .Append(transform.DOJump(transform.position, transform.position.y + 25f, 1, 0.2f))
+                        .Append(transform.DOJump(transform.position, 25f, 1, 0.2f))
                         .Append(surpriseSprite.DOFade(0f, 0.4f))
                         .AppendInterval(0.8f)
                         .AppendCallback(() =>
@@ -1116,7 +1116,7 @@ public class SSControllerScript : MonoBehaviour
             SS_PartsRoot.AnimationPlay(0, 1);
             surpriseSprite.color = new Color(1f, 1f, 1f, 1f);
         })
-        .Append(transform.DOJump(transform.position, transform.position.y + 20f, 1, 0.2f))
+        .Append(transform.DOJump(transform.position, 20f, 1, 0.2f))
         .AppendInterval(0.4f)
         .Append(surpriseSprite.DOFade(0f, 0.4f))
         .AppendCallback(() =>
@@ -1717,7 +1717,7 @@ public class SSControllerScript : MonoBehaviour
                         SS_PartsRoot.AnimationPlay(0, 1);
                         AppearRedSurprise(0.2f);
                     })
-						.Append(transform.DOJump(transform.position, transform.position.y + 25f, 1, 0.2f))
+						.Append(transform.DOJump(transform.position, 25f, 1, 0.2f))
 						.AppendInterval(0.4f)
 						.AppendCallback(() => 
 						{
@@ -1777,7 +1777,7 @@ public class SSControllerScript : MonoBehaviour
                         SS_PartsRoot.AnimationPlay(0, 1);
                         AppearRedSurprise(0.2f);
                     })
-                    .Append(transform.DOJump(transform.position, transform.position.y + 25f, 1, 0.2f))
+                    .Append(transform.DOJump(transform.position, 25f, 1, 0.2f))
                     .AppendInterval(0.4f)
                     .AppendCallback(() =>
                     {

@@ -33,9 +33,8 @@ namespace Tests
             {
                 p.Do("click OK", "click OK");
                 Assert.Contains("(T3 name error)", p.Do("type", "wait 3", "show"));
-                Assert.Contains("(T3 name error)", p.Do("type Po chi", "wait 3", "show"));
                 Assert.Contains("(T3 name error)", p.Do("type Pochi!", "wait 3", "show"));
-                Assert.Contains("(T4 name confirm) Is [b]Pochi [/b] the name?", p.Do("type Pochi", "wait 3", "show"));
+                Assert.Contains("(T4 name confirm) Is [b]Po chi [/b] the name?", p.Do("type Po chi", "wait 3", "show"));
                 Assert.Contains("(T2 name prompt)", p.Do("click No", "wait 3", "show"));
                 Assert.Equal("NotName", Field.Save.LoadAnimalName());
                 p.Do("type ポチ2", "click Yes");

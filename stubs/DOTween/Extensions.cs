@@ -2,7 +2,7 @@
  * Stand-in for DOTween's extension methods (DG.Tweening): ShortcutExtensions make tweens on a
  * Transform (move, local move, single-axis moves, scale, rotate, jump, shake, path) or on a
  * SpriteRenderer's alpha, with that component as target, plus DOKill / DOPause / DOPlay by
- * target; TweenSettingsExtensions set id, ease, loops, relative and OnComplete, and build
+ * target; TweenSettingsExtensions set id, link, ease, loops, relative and OnComplete, and build
  * sequences (Append, Join, Insert, AppendInterval, AppendCallback); TweenExtensions.Duration.
  * Jump arcs, shakes and path curves are simple shapes; their end values are exact.
  */
@@ -166,6 +166,7 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
+        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween { t.link = gameObject; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetRelative<T>(this T t) where T : Tween { t.relative = true; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }

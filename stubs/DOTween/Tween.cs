@@ -8,8 +8,8 @@
  * fired in order, never at creation. Loops (Restart, Yoyo, -1 endless), OnComplete and kill,
  * pause and play flags work on the root tweens; a tween inside a sequence is driven by it.
  * Tweens made during a frame are first advanced by that frame's tick; those made inside a tick
- * (by callbacks) by the next one. A root tween whose Unity target was destroyed is dropped, and
- * exceptions from callbacks are logged, as DOTween's safe mode does.
+ * (by callbacks) by the next one. A root tween whose Unity target or linked object was destroyed
+ * is dropped, and exceptions from callbacks are logged, as DOTween's safe mode does.
  */
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        internal object id, target;
+        internal object id, target, link;
         internal int loops = 1, loopsDone, seekLoop = -1;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
@@ -218,13 +218,18 @@ namespace DG.Tweening
             {
                 Tween t = all[i];
                 if (gone(t)) continue;
-                UnityEngine.Object u = t.target as UnityEngine.Object;
-                if (!ReferenceEquals(u, null) && u == null) { t.active = false; continue; }
+                if (Destroyed(t.target) || Destroyed(t.link)) { t.active = false; continue; }
                 if (!t.playing) continue;
                 try { t.Forward(dt); }
                 catch (Exception e) { Debug.LogException(e); t.active = false; }
             }
             all.RemoveAll(gone);
+        }
+
+        static bool Destroyed(object o)
+        {
+            UnityEngine.Object u = o as UnityEngine.Object;
+            return !ReferenceEquals(u, null) && u == null;
         }
 
         internal static void Safe(TweenCallback callback)
