@@ -476,6 +476,8 @@ public class SSControllerScript : MonoBehaviour
 			.AppendCallback(() => 
 			{
                 Debug.Log("If Dotween Callback Error Here");
+                //離れていた間にアイテムが置かれていれば持たない
+                if (nextPutItem == null) return;
                 //持っているように動物にオブジェクトをアクティブにして持たせる
                 hasItemPrefab.SetActive();
 				nextPutItem.SetSprite(hasItemPrefab.GetComponent<SpriteRenderer>().sprite);
@@ -497,6 +499,8 @@ public class SSControllerScript : MonoBehaviour
 
 	private void CarryItemSetting()
 	{
+		//離れていた間に置かれていれば済み
+		if (nextPutItem == null) return;
 		//アイテムを持ち帰るか消えていないかを判定。
 		if (hasItemPrefab.gameObject.activeSelf)
 		{

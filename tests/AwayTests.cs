@@ -59,6 +59,22 @@ namespace Tests
         }
 
         [Fact]
+        public void TimeAwayAsTheCreaturePicksUpAnItemPutsTheItemDownWithoutHoldingIt()
+        {
+            using (var p = new Play())
+            {
+                Field.Opening(p);
+                Field.SkipLectures();
+                for (int i = 0; i < 3000 && Field.State != State.Move_HasItem; i++) p.Do("wait 0.1");
+                ItemScript item = Field.Animal.nextPutItem;
+                p.Do("pause", "away 45", "resume", "wait 5");
+                Assert.Empty(p.Errors);
+                Assert.True(item.isActiveFlag);
+                Assert.False(Field.Animal.hasItemPrefab.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
         public void ClearsRaiseTheGrowthGoals()
         {
             using (var p = new Play())
