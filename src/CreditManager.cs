@@ -135,16 +135,10 @@ public class CreditManager : MonoBehaviour {
 		float firstSize = 	this.instaBtm.transform.localScale.x;
 
 
-		DG.Tweening.TweenSettingsExtensions.SetLoops<DG.Tweening.Tweener> (DG.Tweening.ShortcutExtensions.DOScale(
-			this.instaBtm.transform, 
-			new Vector2(firstSize * 1.15f, firstSize * 1.15f),
-			0.5f
-		),	-1, 
-			LoopType.Yoyo);
+		instaBtm.transform.DOScale(new Vector2(firstSize * 1.15f, firstSize * 1.15f), 0.5f).SetLoops(-1, LoopType.Yoyo);
 	}
 
 	void StopInstaBtnPop(){
-		float firstSize = 	this.instaBtm.transform.localScale.x;
 		DOTween.Kill (this.instaBtm.transform, true);
 	}
 

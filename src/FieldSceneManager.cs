@@ -138,7 +138,7 @@ public class FieldSceneManager : SingletonMonoBehaviour<FieldSceneManager>
         {
             for (int i = 0; i < toNextItemPointNumList.Count; i++)
             {
-                toNextItemPointNumList[i] = (int)(toNextItemPointNumList[i] / 2);
+                toNextItemPointNumList[i] = toNextItemPointNumList[i] / 2;
             }
         }
 

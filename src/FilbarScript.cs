@@ -140,8 +140,8 @@ public class FilbarScript : MonoBehaviour
     /// <returns>The to next growth.</returns>
     int UntillNextGrowth()
     {
-        int a = (int)((float)frontSprite.fillAmount * 100f);
-        if ((float)frontSprite.fillAmount * 100 < 1 && (float)frontSprite.fillAmount * 100 > 0)
+        int a = (int)(frontSprite.fillAmount * 100f);
+        if (frontSprite.fillAmount * 100 < 1 && frontSprite.fillAmount * 100 > 0)
         {
             a = 1;
         }

@@ -10,7 +10,7 @@ namespace GameObjectExtention
     {
         public static GameObject Duplicate(this GameObject self)
         {
-            GameObject clone = Object.Instantiate(self) as GameObject;
+            GameObject clone = Object.Instantiate(self);
             clone.transform.parent = self.transform.parent;
             return clone;
         }

@@ -642,7 +642,7 @@ public class Q_Manager : MonoBehaviour
            {
                Debug.Log("If Dotween Callback Error Here");
 
-               if (SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.SS_PartsRoot.AnimationNo != (float)SSControllerScript.SS_AnimState.Sleep_Dance)
+               if (SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.SS_PartsRoot.AnimationNo != (int)SSControllerScript.SS_AnimState.Sleep_Dance)
                {
                    SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.ChangeAnimalSSAnim(SSControllerScript.SS_AnimState.Idle, true);
                }
@@ -1850,24 +1850,24 @@ public class Q_Manager : MonoBehaviour
         switch (gene)
         {
             case FieldSceneManager.GrowthGeneEnum.NoBorn:
-                this.currentQEnum = Q_enum.ToAmoeba; break;
+                currentQEnum = Q_enum.ToAmoeba; break;
             case FieldSceneManager.GrowthGeneEnum.Amoeba:
-                this.currentQEnum = Q_enum.ToSeaBug; break;
+                currentQEnum = Q_enum.ToSeaBug; break;
             case FieldSceneManager.GrowthGeneEnum.SeaBug:
-                this.currentQEnum = Q_enum.ToFish; break;
+                currentQEnum = Q_enum.ToFish; break;
             case FieldSceneManager.GrowthGeneEnum.Fish:
-                this.currentQEnum = Q_enum.ToAmphibian; break;
+                currentQEnum = Q_enum.ToAmphibian; break;
             case FieldSceneManager.GrowthGeneEnum.Amphibian:
-                this.currentQEnum = Q_enum.ToReptile; break;
+                currentQEnum = Q_enum.ToReptile; break;
             case FieldSceneManager.GrowthGeneEnum.Reptile:
-                this.currentQEnum = Q_enum.ToBird; break;
+                currentQEnum = Q_enum.ToBird; break;
             case FieldSceneManager.GrowthGeneEnum.Bird:
-                this.currentQEnum = Q_enum.ToAnimal; break;
+                currentQEnum = Q_enum.ToAnimal; break;
             case FieldSceneManager.GrowthGeneEnum.Animal:
-                this.currentQEnum = Q_enum.ToEnding; break;
+                currentQEnum = Q_enum.ToEnding; break;
             default: break;
         }
-        return this.currentQEnum;
+        return currentQEnum;
     }
 
     private void SystemFrameDefaultSize()

@@ -58,7 +58,7 @@ public class UIManager_Collec : MonoBehaviour
 		s.AppendInterval( 0.02f ).AppendCallback( () => 
 		                                         {
 			// text
-			base.GetComponent<PageCircleArrowCtr>().LoadPageOnCenter();
+			GetComponent<PageCircleArrowCtr>().LoadPageOnCenter();
 		})
 			.AppendInterval( 0.68f ).AppendCallback( ()=>
 			                                       {

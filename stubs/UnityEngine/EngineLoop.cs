@@ -68,7 +68,7 @@ namespace UnityEngine
             foreach (GameObject go in Objects())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components.ToList())
-                        if (c is MonoBehaviour) Awaken((MonoBehaviour)c);
+                        if (c is MonoBehaviour) Awaken(c);
         }
 
         internal static void Awaken(Component c)
