@@ -90,11 +90,11 @@ public class FieldPositionCache : MonoBehaviour {
 		}
 		
 		//画面内
-		int	i2 = 7; //上下横の数
-		int i1 = 8; //左右横の数
-		for (int j = 0; j < i2 + 1; j++) {
-			for (int k = 0; k < i1 + 1; k++) {
-				Vector3 pos = fieldSceneMng.gameCamera.ViewportToWorldPoint (new Vector3 (1f / i1 * k, 0.6f - 0.6f / i2 * j, 1f));
+		int	nearVerticalNum = 7; //上下横の数
+		int nearHorizontalNum = 8; //左右横の数
+		for (int j = 0; j < nearVerticalNum + 1; j++) {
+			for (int k = 0; k < nearHorizontalNum + 1; k++) {
+				Vector3 pos = fieldSceneMng.gameCamera.ViewportToWorldPoint (new Vector3 (1f / nearHorizontalNum * k, 0.6f - 0.6f / nearVerticalNum * j, 1f));
 				if (k <= 2) {
 					InScreenPosList_L.Add (pos);
 					InScreenPosList_All_Near.Add (pos);
@@ -110,11 +110,11 @@ public class FieldPositionCache : MonoBehaviour {
 		}
 		
 		//画面内(遠景)
-		int	i4 = 2; //上下横の数
-		int i3 = 8; //左右横の数
-		for (int j = 0; j < i4 + 1; j++) {
-			for (int k = 0; k < i3 + 1; k++) {
-				Vector3 pos = fieldSceneMng.gameCamera.ViewportToWorldPoint (new Vector3 (0.93f - 0.86f / i3 * k, 0.78f - 0.044999957f / i4 * j, 1f));
+		int	farVerticalNum = 2; //上下横の数
+		int farHorizontalNum = 8; //左右横の数
+		for (int j = 0; j < farVerticalNum + 1; j++) {
+			for (int k = 0; k < farHorizontalNum + 1; k++) {
+				Vector3 pos = fieldSceneMng.gameCamera.ViewportToWorldPoint (new Vector3 (0.93f - 0.86f / farHorizontalNum * k, 0.78f - (0.78f - 0.735f) / farVerticalNum * j, 1f));
 				if (k <= 2) {
 					if (isPosDebug) {
 						GameObject obj = pointSp.gameObject.Duplicate ();
@@ -134,18 +134,18 @@ public class FieldPositionCache : MonoBehaviour {
 		}
 		
 		// 鳥/雲用遠景
-		int	i6 = 6; //上下横の数
-		int i5 = 8; //左右横の数
-		for (int j5 = 0; j5 < i6 + 1; j5++) {
-			for (int k3 = 0; k3 < i5 + 1; k3++) {
-				Vector3 pos = fieldSceneMng.gameCamera.ViewportToWorldPoint (new Vector3 (0.93f - 0.86f / i5 * k3, 0.89f - 0.15499997f / i6 * j5, 1f));
-				if (k3 <= 2) {
+		int	birdVerticalNum = 6; //上下横の数
+		int birdHorizontalNum = 8; //左右横の数
+		for (int j = 0; j < birdVerticalNum + 1; j++) {
+			for (int k = 0; k < birdHorizontalNum + 1; k++) {
+				Vector3 pos = fieldSceneMng.gameCamera.ViewportToWorldPoint (new Vector3 (0.93f - 0.86f / birdHorizontalNum * k, 0.89f - (0.89f - 0.735f) / birdVerticalNum * j, 1f));
+				if (k <= 2) {
 					if (isPosDebug) {
 						GameObject obj = pointSp.gameObject.Duplicate ();
 						obj.transform.position = pos;
 					}
 					InScreenPosList_Far_bird_R.Add (pos);
-				} else if (k3 <= 5) {
+				} else if (k <= 5) {
 					InScreenPosList_Far_bird_C.Add (pos);
 				} else {
 					InScreenPosList_Far_bird_L.Add (pos);
@@ -156,10 +156,10 @@ public class FieldPositionCache : MonoBehaviour {
 		
 		//アイテム
 		for (int row = 0; row < 3; row++) {
-			for (int j3 = 0; j3 < 5; j3++) {
-				Vector3 origin = fieldSceneMng.gameCamera.ViewportToWorldPoint (new Vector3 ((j3 + 1) / 6f, 0.51f - row * 0.12f, -2f));
-				origin = new Vector3 (origin.x, origin.y, 0);
-				itemPosList.Add (origin);
+			for (int col = 0; col < 5; col++) {
+				Vector3 pos = fieldSceneMng.gameCamera.ViewportToWorldPoint (new Vector3 ((col + 1) / 6f, 0.51f - row * 0.12f, -2f));
+				pos = new Vector3 (pos.x, pos.y, 0);
+				itemPosList.Add (pos);
 			}
 		}
 		
