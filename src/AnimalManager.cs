@@ -932,8 +932,7 @@ public class AnimalManager : MonoBehaviour {
 
     void Update() {
         if(currentActiveAnimal != null){
-            string str = currentActiveAnimal.detailSaveData.friendlyAmount + "%";
-            FieldSceneManager.Instance.uiMng.debug_FriendlyLbl.text = str;
+            FieldSceneManager.Instance.uiMng.debug_FriendlyLbl.text = currentActiveAnimal.detailSaveData.friendlyAmount + "%";
         }
     }
 

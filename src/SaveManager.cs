@@ -407,8 +407,7 @@ public class SaveManager : MonoBehaviour
             return NothingAnimalData;
         }
 
-        SaveAnimalObj d = ES2.Load<SaveAnimalObj>(Key_CurrentAnimal);
-        return d;
+        return ES2.Load<SaveAnimalObj>(Key_CurrentAnimal);
     }
 
     /// <summary>
