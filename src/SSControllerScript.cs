@@ -351,7 +351,7 @@ public class SSControllerScript : MonoBehaviour
 			return;
 		}
         
-		if ((int)animalMng.currentAnimalState < 2) 
+		if (animalMng.currentAnimalState < AnimalManager.AnimalState.Move_NoItem) 
 		{
 			//動物のTWをちょっとだけまってからはじめ為
 			if ((DOTween.TweensById (animalSStweenId, true))!= null) 
@@ -594,7 +594,7 @@ public class SSControllerScript : MonoBehaviour
 		Vector2 cachePos = transform.position;
 		float moveDuration = DurationWithPoints(cachePos, growingPos);
 		Sequence cameBackSeq = DOTween.Sequence();
-        SS_PartsRoot.AnimationPlay(1, (int)((flipDuration + moveDuration) / 2) + 1, -1, 1f);
+        SS_PartsRoot.AnimationPlay((int)SS_AnimState.Walk, (int)((flipDuration + moveDuration) / 2) + 1, -1, 1f);
         cameBackSeq.AppendCallback(() => 
 		{
             Debug.Log("If Error callback here");
@@ -602,7 +602,7 @@ public class SSControllerScript : MonoBehaviour
             SS_PartsRoot.FunctionPlayEnd = (p_owner) =>
             {
                 // モーション再生を行うためのメソッドを呼び出す.
-                SS_PartsRoot.AnimationPlay(0);             // No.[0]のモーションを再生.
+                SS_PartsRoot.AnimationPlay((int)SS_AnimState.Idle);             // No.[0]のモーションを再生.
 
                 return (true);                          // [再生側のも処理をする]という戻り値を返す.
             };
@@ -649,7 +649,7 @@ public class SSControllerScript : MonoBehaviour
             SS_PartsRoot.FunctionPlayEnd = null;
         }
 
-        SS_PartsRoot.AnimationPlay(5, 999, -1, 0f, Script_SpriteStudio_PartsRoot.PlayStyle.NO_CHANGE, "", Int32.MinValue, "", Int32.MaxValue);
+        SS_PartsRoot.AnimationPlay((int)SS_AnimState.Sleep_Dance, 999);
         melodyObj = GetComponentsInChildren<SpriteBase>().First(ss => ss.gameObject.name.Contains("Melody"));
         melodyObj.gameObject.SetActive(false);
 	}
@@ -702,15 +702,15 @@ public class SSControllerScript : MonoBehaviour
 	Tweener SmallRandomAroundMove()
 	{
 		FieldPositionCache posCache = SingletonMonoBehaviour<FieldSceneManager>.Instance.fieldPosCache;
-		float duration = 100f;
-		List<Vector2> posList = posCache.SmallAroundPosList(transform.position, duration);
+		float distance = 100f;
+		List<Vector2> posList = posCache.SmallAroundPosList(transform.position, distance);
 		Vector2 endPoint = new Vector2();
 		do
 		{
 			endPoint = posList[UnityEngine.Random.Range(0, posList.Count)];
 		} while (transform.position.x == endPoint.x);
 		
-		return transform.DOMove(endPoint, duration / defaultSpeed * 4f).SetEase(Ease.InOutQuad);
+		return transform.DOMove(endPoint, distance / defaultSpeed * 4f).SetEase(Ease.InOutQuad);
 	}
 
 	//ほべにを出す
@@ -928,7 +928,7 @@ public class SSControllerScript : MonoBehaviour
 		{
 			animalMng.currentAnimalState = AnimalManager.AnimalState.Sleep_NoItem;
 			//寝続ける
-			SS_PartsRoot.AnimationPlay(2);
+			SS_PartsRoot.AnimationPlay((int)SS_AnimState.Sleep_Sleep);
             SingletonMonoBehaviour<SuperManager>.Instance.googlAnalysObj.analytics.TrackEvent("Animal", nickName, "Sleeping", 1);
 		}
 		else
@@ -1049,7 +1049,7 @@ public class SSControllerScript : MonoBehaviour
 
                         //驚き顔----
                         //ジャンプ
-                        SS_PartsRoot.AnimationPlay(0, 1);
+                        SS_PartsRoot.AnimationPlay((int)SS_AnimState.Idle, 1);
                         surpriseSprite.color = new Color(1f, 1f, 1f, 1f);
                     })
                     .Append(transform.DOJump(transform.position, 25f, 1, 0.2f))
@@ -1069,7 +1069,7 @@ public class SSControllerScript : MonoBehaviour
 
                 if (isSurprise)
                 {
-                    SS_PartsRoot.AnimationPlay(0, 1);
+                    SS_PartsRoot.AnimationPlay((int)SS_AnimState.Idle, 1);
                     surpriseSprite.color = new Color(1f, 1f, 1f, 1f);
 
                     surpriseSeq
@@ -1088,7 +1088,7 @@ public class SSControllerScript : MonoBehaviour
                         .AppendCallback(() =>
                         {
                             Debug.Log("If Dotween Callback Error Here");
-                            SS_PartsRoot.AnimationPlay(0, 1);
+                            SS_PartsRoot.AnimationPlay((int)SS_AnimState.Idle, 1);
                         })
                         .AppendInterval(2f)
                         .AppendCallback(() =>
@@ -1117,7 +1117,7 @@ public class SSControllerScript : MonoBehaviour
             surpriseSeq.AppendInterval(1.6f)
         .AppendCallback(() =>
         {
-            SS_PartsRoot.AnimationPlay(0, 1);
+            SS_PartsRoot.AnimationPlay((int)SS_AnimState.Idle, 1);
             surpriseSprite.color = new Color(1f, 1f, 1f, 1f);
         })
         .Append(transform.DOJump(transform.position, 20f, 1, 0.2f))
@@ -1284,7 +1284,7 @@ public class SSControllerScript : MonoBehaviour
 		KillThisAnimalTween();
 
 		animalMng.currentAnimalState = AnimalManager.AnimalState.Around_NoItem;
-		if (SS_PartsRoot.AnimationNo != 1)
+		if (SS_PartsRoot.AnimationNo != (int)SS_AnimState.Walk)
 		{
 			ChangeAnimalSSAnim(SS_AnimState.Walk);
 		}
@@ -1411,7 +1411,7 @@ public class SSControllerScript : MonoBehaviour
 		Vector3 posC = posCache.InScreenPosList_C[UnityEngine.Random.Range(0, posCache.InScreenPosList_C.Count)];
 		Vector3 posL = posCache.InScreenPosList_L[UnityEngine.Random.Range(0, posCache.InScreenPosList_L.Count)];
 
-		if ((int)direc == 0)
+		if (direc == MoveDirection.RtoL)
 		{
 			return new List<Vector3>() { posR, posC, posL };
 		}
@@ -1431,7 +1431,7 @@ public class SSControllerScript : MonoBehaviour
 			Vector3 posC = posCache.InScreenPosList_Far_C[UnityEngine.Random.Range(0, posCache.InScreenPosList_Far_C.Count)];
 			Vector3 posL = posCache.InScreenPosList_Far_L[UnityEngine.Random.Range(0, posCache.InScreenPosList_Far_L.Count)];
 
-			if ((int)direc == 0) 
+			if (direc == MoveDirection.RtoL) 
 			{
 				return new List<Vector3>() { posR, posC, posL };
 			}
@@ -1446,7 +1446,7 @@ public class SSControllerScript : MonoBehaviour
 			Vector3 posC = posCache.InScreenPosList_Far_bird_C[UnityEngine.Random.Range(0, posCache.InScreenPosList_Far_bird_C.Count)];
 			Vector3 posL = posCache.InScreenPosList_Far_bird_L[UnityEngine.Random.Range(0, posCache.InScreenPosList_Far_bird_L.Count)];
 
-			if ((int)direc == 0) 
+			if (direc == MoveDirection.RtoL) 
 			{
 				return new List<Vector3>() { posR, posC, posL };
 			}
@@ -1718,7 +1718,7 @@ public class SSControllerScript : MonoBehaviour
 					}
 					farSeq.AppendCallback(() => 
 					{
-                        SS_PartsRoot.AnimationPlay(0, 1);
+                        SS_PartsRoot.AnimationPlay((int)SS_AnimState.Idle, 1);
                         AppearRedSurprise(0.2f);
                     })
 						.Append(transform.DOJump(transform.position, 25f, 1, 0.2f))
@@ -1727,7 +1727,7 @@ public class SSControllerScript : MonoBehaviour
 						{
                             Debug.Log("If Dotween Callback Error Here");
 
-                            SS_PartsRoot.AnimationPlay(1, 9999, -1, 3);
+                            SS_PartsRoot.AnimationPlay((int)SS_AnimState.Walk, 9999, -1, 3);
 						})
 						//出てくる速度は規定の値の倍速
 						.Append(transform.DOMove(posCache.farAwayStartPos_R, DurationWithPoints(transform.position, posCache.farAwayStartPos_R) / 2f))
@@ -1743,7 +1743,7 @@ public class SSControllerScript : MonoBehaviour
                             Debug.Log("If Dotween Callback Error Here");
                             //画面内へ---
 							ReturnDefaultScale();
-							SS_PartsRoot.AnimationPlay(1);
+							SS_PartsRoot.AnimationPlay((int)SS_AnimState.Walk);
                             isChaseStart = false;
                             SerchItemOutScreen(false, true);
                             isReturning = false;
@@ -1769,16 +1769,16 @@ public class SSControllerScript : MonoBehaviour
                 FieldPositionCache posCache = SingletonMonoBehaviour<FieldSceneManager>.Instance.fieldPosCache;
                 Sequence farSeq = DOTween.Sequence();
                 FlipWithEndPos(posCache.farAwayStartPos_R);
-                float isWaitTime = isWait ? 0.7f : 0;
+                float waitTime = isWait ? 0.7f : 0;
                 //稀にバグってモーションFarWalkで画面外にでる現象を防止
                 if (transform.position.y < 265f)
                 {
                     transform.position = new Vector2(transform.position.x, 334f);
                 }
-                farSeq.AppendInterval(isWaitTime)
+                farSeq.AppendInterval(waitTime)
                     .AppendCallback(() =>
                     {
-                        SS_PartsRoot.AnimationPlay(0, 1);
+                        SS_PartsRoot.AnimationPlay((int)SS_AnimState.Idle, 1);
                         AppearRedSurprise(0.2f);
                     })
                     .Append(transform.DOJump(transform.position, 25f, 1, 0.2f))
@@ -1786,7 +1786,7 @@ public class SSControllerScript : MonoBehaviour
                     .AppendCallback(() =>
                     {
                         Debug.Log("If Dotween Callback Error Here");
-                        SS_PartsRoot.AnimationPlay(1, 9999, -1, 3);
+                        SS_PartsRoot.AnimationPlay((int)SS_AnimState.Walk, 9999, -1, 3);
                     })
                     //出てくる速度は規定の値の倍速
                     .Append(transform.DOMove(posCache.farAwayStartPos_R, DurationWithPoints(transform.position, posCache.farAwayStartPos_R) / 2f))
@@ -1802,7 +1802,7 @@ public class SSControllerScript : MonoBehaviour
                     .AppendCallback(() =>
                     {
                         //画面内へ---
-                        SS_PartsRoot.AnimationPlay(1);
+                        SS_PartsRoot.AnimationPlay((int)SS_AnimState.Walk);
                         isChaseStart = false;
                         SerchItemOutScreen(true,true);
                         isReturning = false;
@@ -1876,7 +1876,7 @@ public class SSControllerScript : MonoBehaviour
 
 		ResetChaneReActionVariable();
 
-		if ((int)animalMng.currentAnimalState >= 2 && (int)animalMng.currentAnimalState <= 7) 
+		if (animalMng.currentAnimalState >= AnimalManager.AnimalState.Move_NoItem && animalMng.currentAnimalState <= AnimalManager.AnimalState.FarAway_Angry) 
 		{
 			Debug.Log("Noitem Animal To Growing");
 			StopChaseFinger();
@@ -1909,7 +1909,7 @@ public class SSControllerScript : MonoBehaviour
 			}
 		}
 
-		else if ((int)animalMng.currentAnimalState < 2) 
+		else if (animalMng.currentAnimalState < AnimalManager.AnimalState.Move_NoItem) 
 		{	
 			Debug.Log("Hasitem Animal To Growing");
             DOTween.TweensById(animalSStweenId, true)[0].OnComplete(() =>
@@ -1973,14 +1973,14 @@ public class SSControllerScript : MonoBehaviour
     //触手
     public void PlayReAction(bool animalPinPointTouch)
     {
-        if(!(bool)fieldSceneMng)
+        if(fieldSceneMng == null)
         {
             fieldSceneMng = SingletonMonoBehaviour<FieldSceneManager>.Instance;
         }
 
         if (fieldSceneMng.currentSceneState == FieldSceneManager.SceneState.RegularGame &&
-            (int)fieldSceneMng.animalMng.currentAnimalState >= 2 &&
-            (int)fieldSceneMng.animalMng.currentAnimalState <= 5 &&
+            fieldSceneMng.animalMng.currentAnimalState >= AnimalManager.AnimalState.Move_NoItem &&
+            fieldSceneMng.animalMng.currentAnimalState <= AnimalManager.AnimalState.ChaseFinger_NoItem &&
             !wakeUpIng)
         {
             if (fieldSceneMng.animalMng.currentAnimalState == AnimalManager.AnimalState.ChaseFinger_NoItem && !animalPinPointTouch)
@@ -1994,7 +1994,7 @@ public class SSControllerScript : MonoBehaviour
                           !isReActioning)
             {               
                 //指を追い終わってから再開させたい。
-                if((int)fieldSceneMng.animalMng.currentAnimalState <= 5)
+                if(fieldSceneMng.animalMng.currentAnimalState <= AnimalManager.AnimalState.ChaseFinger_NoItem)
                 {
                     StopChaseFinger();
                 }
