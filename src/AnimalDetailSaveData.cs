@@ -17,7 +17,7 @@ public class AnimalDetailSaveData
     public int growthNum;
 
     /// <summary>
-    /// 是否打开过开箱界面
+    /// 礼物是否已打开
     /// </summary>
     public bool isOpenPresent;
 }
