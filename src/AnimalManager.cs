@@ -141,7 +141,7 @@ public class AnimalManager : MonoBehaviour {
     public bool isShortTime = false;
 
     public ParticleSystem heartOpenPtc;
-	ParticleSystem heartOpenPtcPrefab;
+	ParticleSystem heartOpenPtcClone;
 
 	[HideInInspector]
     public ParticleSystem growthPtcClone;
@@ -424,8 +424,8 @@ public class AnimalManager : MonoBehaviour {
 		}
 
 		fieldSceneMng = SingletonMonoBehaviour<FieldSceneManager>.Instance;
-		int id = (int)(closeDuration / SuperManager.Instance.itemInterval);
-		fieldSceneMng.itemCache.ForcePutItem(id, closeEnum);
+		int putItemNum = (int)(closeDuration / SuperManager.Instance.itemInterval);
+		fieldSceneMng.itemCache.ForcePutItem(putItemNum, closeEnum);
 
         //帰ったボーナス（スペシャル）
         if(currentActiveAnimal != null){
@@ -562,27 +562,27 @@ public class AnimalManager : MonoBehaviour {
         currentActiveAnimal.transform.position = currentActiveAnimal.growingPos;
     }
 
-    public SSControllerScript GetAnimalSS_With_GeneAndCharaObj(SaveAnimalObj ggc) {
-        var match = animalSSList.Where(ani => ani.generation == ggc.growthGene);
-        SSControllerScript foundAni = match.First(ani => ani.animalChara == ggc.animalChara);
+    public SSControllerScript GetAnimalSS_With_GeneAndCharaObj(SaveAnimalObj saveData) {
+        var match = animalSSList.Where(ani => ani.generation == saveData.growthGene);
+        SSControllerScript foundAni = match.First(ani => ani.animalChara == saveData.animalChara);
 
-        if (ggc.growthGene == FieldSceneManager.GrowthGeneEnum.Amoeba) {
+        if (saveData.growthGene == FieldSceneManager.GrowthGeneEnum.Amoeba) {
             foundAni = match.First(ani => ani.animalChara == Q_Manager.Chara.Inteli);
         }
         return foundAni;
     }
 
 	public void StartHeartOpenEffect() {
-		var fillsc = FieldSceneManager.Instance;
-		fillsc.soundMng.PlaySE(fillsc.clips.openHeart, 0.6f);
+		var fieldMng = FieldSceneManager.Instance;
+		fieldMng.soundMng.PlaySE(fieldMng.clips.openHeart, 0.6f);
 
-		heartOpenPtcPrefab = heartOpenPtc.gameObject.Duplicate().GetComponent<ParticleSystem>();
-		heartOpenPtcPrefab.transform.position = animalSSList[0].growingPos;
-		heartOpenPtcPrefab.Play();
+		heartOpenPtcClone = heartOpenPtc.gameObject.Duplicate().GetComponent<ParticleSystem>();
+		heartOpenPtcClone.transform.position = animalSSList[0].growingPos;
+		heartOpenPtcClone.Play();
 	}
 
 	void StopHeartOpenEffect() {
-		foreach (ParticleSystem ec in heartOpenPtcPrefab.GetComponentsInChildren<ParticleSystem>()) {
+		foreach (ParticleSystem ec in heartOpenPtcClone.GetComponentsInChildren<ParticleSystem>()) {
 			ec.loop = false;
 		}
 	}
@@ -854,14 +854,14 @@ public class AnimalManager : MonoBehaviour {
         if (matchDic.Count == 1){
             charaEnum = matchDic[0].Key;
         }else{
-            bool finalBool = false;
+            bool hasFinalChara = false;
             foreach(KeyValuePair<Q_Manager.Chara, int> pair in matchDic) {
                 if(pair.Key== finalChara){
-                    finalBool = true;
+                    hasFinalChara = true;
                     charaEnum = pair.Key;
                 }
             }
-            if(!finalBool){
+            if(!hasFinalChara){
                 if (LotOfOdd(50)) {
 					charaEnum = matchDic[0].Key;
 				}

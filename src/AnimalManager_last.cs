@@ -55,11 +55,11 @@ public class AnimalManager_last : MonoBehaviour
 				Script_SpriteStudio_PartsRoot.PlayStyle.NO_CHANGE, 
 				string.Empty, int.MinValue, string.Empty, int.MaxValue);
 
-			var seileObj = ss.GetComponentsInChildren <SpriteBase> ().First ((Library_SpriteStudio.SpriteBase ss2) => {
+			var melodyObj = ss.GetComponentsInChildren <SpriteBase> ().First ((SpriteBase ss2) => {
 				return ss2.gameObject.name.Contains ("Melody");
 			});
 
-			seileObj.gameObject.SetActive (false);
+			melodyObj.gameObject.SetActive (false);
 		}
 	}
 	void Update ()

@@ -140,12 +140,12 @@ public class FilbarScript : MonoBehaviour
     /// <returns>The to next growth.</returns>
     int UntillNextGrowth()
     {
-        int a = (int)(frontSprite.fillAmount * 100f);
+        int percent = (int)(frontSprite.fillAmount * 100f);
         if (frontSprite.fillAmount * 100 < 1 && frontSprite.fillAmount * 100 > 0)
         {
-            a = 1;
+            percent = 1;
         }
-        return a;
+        return percent;
     }
 
     /// <summary>

@@ -83,10 +83,10 @@ public class MenuBtnScript : MonoBehaviour
     
   }
   
-  public void EnabelFlagSet (bool hoge) {
+  public void EnabelFlagSet (bool isEnable) {
     UIButton myBtn = GetComponent<UIButton>();
 
-    if (hoge == true) {     
+    if (isEnable == true) {     
       myBtn.isEnabled = true;
     }
     else {
@@ -101,8 +101,8 @@ public class MenuBtnScript : MonoBehaviour
 
   }
   
-  public virtual void ActiveBtn (bool hoge) {
-    if (hoge == false) {
+  public virtual void ActiveBtn (bool isActive) {
+    if (isActive == false) {
       EnabelFlagSet(false);
     }
     else {

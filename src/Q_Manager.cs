@@ -445,8 +445,8 @@ public class Q_Manager : MonoBehaviour
                else if (select == OpenWindowTextSelect.Growing)
                {
                    SingletonMonoBehaviour<FieldSceneManager>.Instance.ChangeSceneState(FieldSceneManager.SceneState.Question);
-                   bool openPtc = SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.detailSaveData.isOpenPresent;
-                   if (!openPtc) //プレゼント取得済みかで分岐
+                   bool isOpenPresent = SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.detailSaveData.isOpenPresent;
+                   if (!isOpenPresent) //プレゼント取得済みかで分岐
                    {
                        AppearYesNoBtns_Q1th_Select(0f);
                    }
@@ -473,8 +473,8 @@ public class Q_Manager : MonoBehaviour
         {
             if (SingletonMonoBehaviour<FieldSceneManager>.Instance.currentSceneState == FieldSceneManager.SceneState.PresentEvent)
             {
-                bool openPtc = SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.detailSaveData.isOpenPresent;
-                if (!openPtc)
+                bool isOpenPresent = SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.detailSaveData.isOpenPresent;
+                if (!isOpenPresent)
                 {
                     SingletonMonoBehaviour<FieldSceneManager>.Instance.animalMng.currentActiveAnimal.MoveToCenter(PresentText_1);
                 }
@@ -1282,17 +1282,17 @@ public class Q_Manager : MonoBehaviour
 
         fieldMng.backEnvironmentMng.AllBackInactive();
 
-        var animal = fieldMng.animalMng;
+        var animalMng = fieldMng.animalMng;
 
-        animal.currentActiveAnimal.FadeOut(2.5f);
-        if (animal.growthPtcClone.GetComponentsInChildren<ParticleSystem>()[1] != null) animal.growthPtcClone.GetComponentsInChildren<ParticleSystem>()[1].loop = false;
+        animalMng.currentActiveAnimal.FadeOut(2.5f);
+        if (animalMng.growthPtcClone.GetComponentsInChildren<ParticleSystem>()[1] != null) animalMng.growthPtcClone.GetComponentsInChildren<ParticleSystem>()[1].loop = false;
 
         Sequence seq = DOTween.Sequence();
 
         seq
             .Append(fieldMng.backEnvironmentMng.logoParent.transform.DOLocalMoveX(3, 3f)).Append(fieldMng.backEnvironmentMng.logoParent.transform.DOLocalMoveY(-577, 1f));
 
-        animal.SettingEndingWalk();
+        animalMng.SettingEndingWalk();
     }
 
     public void AppearCredit()
