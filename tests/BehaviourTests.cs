@@ -50,7 +50,7 @@ namespace Tests
                 }
                 Assert.Equal(limit - 1, reactions);
                 Assert.Contains("Angry!", log);
-                Assert.Contains("(angry)", p.Do("wait 1", "show").Replace(", angry", " (angry)"));
+                Assert.Contains(", angry", p.Do("wait 1", "show"));
                 p.Do("wait " + (animals.farawayAngry_Duration + 3));
                 Assert.NotEqual(State.FarAway_Angry, Field.State);
             }
@@ -92,7 +92,6 @@ namespace Tests
                 for (int i = 0; i < 10 && Field.State != State.ChaseFinger_NoItem; i++)
                 {
                     Field.WaitFor(p, State.Move_NoItem, State.Around_NoItem);
-                    UnityEngine.Vector3 start = Field.Animal.transform.position;
                     log = p.Do("hold 250,-450 3");
                 }
                 Assert.Contains("ChaseFinger", log);

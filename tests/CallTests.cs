@@ -27,7 +27,8 @@ namespace Tests
                 Assert.Contains("[MovieAdButton: Call]", CallButtonAfterFourTaps(p));
                 Assert.Contains("(T39 movie question)", p.Do("click MovieAdButton", "wait 3", "show"));
                 Assert.Equal(Scene.AdCallQuestion, Field.Fsm.currentSceneState);
-                Assert.Equal(State.FarAway, p.Do("click Later", "wait 2") == "" ? Field.State : Field.State);
+                p.Do("click Later", "wait 2");
+                Assert.Equal(State.FarAway, Field.State);
                 Assert.Equal(Scene.RegularGame, Field.Fsm.currentSceneState);
 
                 Assert.Contains("[MovieAdButton: Call]", CallButtonAfterFourTaps(p));

@@ -41,7 +41,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C1_StartCentresTheLastPageAndSendsTheView()
+        public void StartCentresTheLastPageAndSendsTheView()
         {
             using (var p = new Play())
             {
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_SeenIconsOpenTheirDetailWithGaugeOrPresent()
+        public void SeenIconsOpenTheirDetailWithGaugeOrPresent()
         {
             using (var p = Field.Grown(1))
             {
@@ -75,7 +75,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C3_ClosingTheDetailBringsTheIconsBack()
+        public void ClosingTheDetailBringsTheIconsBack()
         {
             using (var p = new Play())
             {
@@ -90,7 +90,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_BackToTheFieldSavesThePageAndRestoresTheCreature()
+        public void BackToTheFieldSavesThePageAndRestoresTheCreature()
         {
             using (var p = new Play())
             {
@@ -105,7 +105,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_AllCompleteButtonLeadsToTheLastScene()
+        public void AllCompleteButtonLeadsToTheLastScene()
         {
             using (var p = new Play())
             {
@@ -125,7 +125,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C6_InfoPanelOpensAndClosingHidesItsMarkForGood()
+        public void InfoPanelOpensAndClosingHidesItsMarkForGood()
         {
             using (var p = new Play())
             {
@@ -145,7 +145,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C7_SettingsRenameVolumesAndToggle()
+        public void SettingsRenameVolumesAndToggle()
         {
             using (var p = new Play())
             {
@@ -179,7 +179,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C8_ReviewOpensTheStoreAddress()
+        public void ReviewOpensTheStoreAddress()
         {
             using (var p = new Play())
             {
@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L1_LastSceneDancesStopsTheMarkAndSendsItsEventOnce()
+        public void LastSceneDancesStopsTheMarkAndSendsItsEventOnce()
         {
             using (var p = new Play())
             {
@@ -209,7 +209,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_ReturnLoadsTheCollection()
+        public void ReturnLoadsTheCollection()
         {
             using (var p = new Play("LastScene"))
             {

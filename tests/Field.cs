@@ -20,7 +20,7 @@ namespace Tests
             p.Do("click OK", "click OK", "click OK", "click OK", "click OK", "wait 1");
         }
 
-        /// <summary>The lectures count as seen, so they don't open in the way of another job.</summary>
+        /// <summary>The lectures count as seen, so they don't open in the way of another test.</summary>
         public static void SkipLectures()
         {
             Save.SaveDoneLecture("Key_Lecture_FirstDance");
