@@ -190,7 +190,7 @@ namespace Host
             Transform root = Kit.Add<Script_SpriteStudio_PartsRoot>("ss_root", ss.transform).transform;
             foreach (string part in new[] { "part_body", "part_head", "part_face", "part_Melody" }) Kit.Add<SpriteBase>(part, root);
             // As the prefab is set: the root plays its first animation (Idle) over and over from the start.
-            root.GetComponent<Script_SpriteStudio_PartsRoot>().AnimationPlay(0, 0);
+            root.GetComponent<Script_SpriteStudio_PartsRoot>().AnimationPlay((int)SSControllerScript.SS_AnimState.Idle, 0);
             return ss;
         }
 

@@ -365,13 +365,13 @@ namespace Host
             s.AppendLine(string.Format("background: {0}{1}, cover {2}, logo {3}, snow {4}",
                 env == null ? "none" : env.backEnvironment.ToString(), back.isBackAnimationStop ? " (animated)" : " (still)",
                 back.isCoverVisible ? "on" : "off", back.logoParent.logoCList[0].alpha > 0 ? "shown" : "hidden", fsm.snowPtc_front.isPlaying ? "falling" : "none"));
-            SSControllerScript a = fsm.animalMng.currentActiveAnimal;
-            if (a != null && a.gameObject.activeInHierarchy)
+            SSControllerScript animal = fsm.animalMng.currentActiveAnimal;
+            if (animal != null && animal.gameObject.activeInHierarchy)
             {
                 s.AppendLine(string.Format("creature: {0} \"{1}\" ({2}, {3}), {4}, animation {5}{6}, at {7}, friendship {8}%{9}",
-                    a.number, a.nickName, a.generation, a.animalChara, fsm.animalMng.currentAnimalState,
-                    (SSControllerScript.SS_AnimState)a.SS_PartsRoot.AnimationNo, a.SS_PartsRoot.AnimationCheckPlay() ? "" : " (stopped)",
-                    (Vector2)a.transform.position, Math.Round(a.detailSaveData.friendlyAmount, 1), a.isAngryStating ? ", angry" : ""));
+                    animal.number, animal.nickName, animal.generation, animal.animalChara, fsm.animalMng.currentAnimalState,
+                    (SSControllerScript.SS_AnimState)animal.SS_PartsRoot.AnimationNo, animal.SS_PartsRoot.AnimationCheckPlay() ? "" : " (stopped)",
+                    (Vector2)animal.transform.position, Math.Round(animal.detailSaveData.friendlyAmount, 1), animal.isAngryStating ? ", angry" : ""));
             }
             var items = fsm.itemCache.itemList.Where(i => i.isActiveFlag && i.gameObject.activeInHierarchy).ToList();
             s.AppendLine(string.Format("items on the field: {0}{1}", items.Count,

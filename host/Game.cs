@@ -14,7 +14,7 @@ namespace Host
 {
     public class Game
     {
-        /// <summary>The longest `click` and `type` wait for their target to show up, in seconds.</summary>
+        /// <summary>The longest `click`, `type` and `swipe` wait for their target to show up, in seconds.</summary>
         const float WaitLimit = 60f;
 
         public bool Quitted { get; private set; }
@@ -67,7 +67,7 @@ namespace Host
         {
             string[] parts = line.Trim().Split(new[] { ' ' }, 2);
             string command = parts[0], arg = parts.Length > 1 ? parts[1].Trim() : "";
-            float number;
+            float minutes;
             switch (command)
             {
                 case "": break;
@@ -87,9 +87,9 @@ namespace Host
                 case "resume": EngineLoop.Broadcast("OnApplicationPause", false); EngineLoop.Frame(); break;
                 case "quit": EngineLoop.Broadcast("OnApplicationQuit"); Quitted = true; break;
                 case "away":
-                    if (!float.TryParse(arg, out number)) goto default;
+                    if (!float.TryParse(arg, out minutes)) goto default;
                     long left = ES2.Exists(SuperManager.Key_BackGroundTime) ? ES2.Load<long>(SuperManager.Key_BackGroundTime) : DateTime.UtcNow.Ticks;
-                    ES2.Save(left - TimeSpan.FromMinutes(number).Ticks, SuperManager.Key_BackGroundTime);
+                    ES2.Save(left - TimeSpan.FromMinutes(minutes).Ticks, SuperManager.Key_BackGroundTime);
                     break;
                 case "show": Console.Write(Show()); break;
                 default: Console.WriteLine("unknown command: " + line); break;

@@ -90,8 +90,8 @@ namespace Host
                 return slot + " " + (item == null ? "none" : item.name + " lv " + item.itemLevel)
                     + (point.childCount > 0 ? " (" + point.GetChild(0).name + ")" : "");
             })));
-            s.AppendLine("slots: " + string.Join(", ", EngineLoop.Objects().Select(o => o.GetComponent<UIItemSlot>()).Where(i => i != null)
-                .Select(i => i.name + " " + (i.label.text == "" ? "empty" : "\"" + i.label.text + "\" " + i.icon.spriteName))));
+            s.AppendLine("slots: " + string.Join(", ", EngineLoop.Objects().Select(o => o.GetComponent<UIItemSlot>()).Where(slot => slot != null)
+                .Select(slot => slot.name + " " + (slot.label.text == "" ? "empty" : "\"" + slot.label.text + "\" " + slot.icon.spriteName))));
             s.AppendLine("in hand: " + (UIItemSlot.draggedItem == null ? "none" : UIItemSlot.draggedItem.name));
         }
 

@@ -108,8 +108,7 @@ namespace UnityEngine
             }
             else
             {
-                bool was = activeInHierarchy;
-                if (was) EngineLoop.Deactivating(this);
+                if (activeInHierarchy) EngineLoop.Deactivating(this);
                 activeSelfFlag = false;
             }
         }
