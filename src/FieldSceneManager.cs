@@ -309,7 +309,7 @@ public class FieldSceneManager : SingletonMonoBehaviour<FieldSceneManager>
     {
         saveAnimalObj = SingletonMonoBehaviour<SuperManager>.Instance.saveMng.LoadCurrentAnimalData();
         Debug.Log("++++CurrentItemPoint====" + saveAnimalObj.growthGene);
-        if ((int)saveAnimalObj.growthGene > 0)
+        if (saveAnimalObj.growthGene > GrowthGeneEnum.NoBorn)
         {
             return totaltemPoints - toNextItemPointNumList[(int)saveAnimalObj.growthGene - 1];
         }
@@ -756,7 +756,7 @@ public class FieldSceneManager : SingletonMonoBehaviour<FieldSceneManager>
         System.DateTime d = System.DateTime.Now;
         if (d.Month == 12 || d.Month == 1 || d.Month == 2)
         {
-            if (d.DayOfWeek.ToString("D") == "2" || d.DayOfWeek.ToString("D") == "6")
+            if (d.DayOfWeek == DayOfWeek.Tuesday || d.DayOfWeek == DayOfWeek.Saturday)
             {
                 snowPtc_front.GetComponent<Renderer>().sortingLayerName = "Ptc";
                 snowPtc_front.Play();
