@@ -69,8 +69,8 @@ public class SaveManager : MonoBehaviour
     public const string Key_AngryWindowAppearTimes = "Key_AngryWindowAppearTimes";
 
     /// <summary>
-    /// Set lazily by SaveCurrentAnimalData or SaveReturnTapNum from the FieldSceneManager singleton
-    /// and reused afterwards.
+    /// Set from the FieldSceneManager singleton by SaveCurrentAnimalData on each call, or lazily by
+    /// SaveReturnTapNum and SaveWakeUpTapNum, and reused afterwards.
     /// </summary>
     FieldSceneManager fieldMng;
     /// <summary>
@@ -381,8 +381,7 @@ public class SaveManager : MonoBehaviour
                 data.currenPos = animal.transform.position;
 
             ES2.Save(data, Key_CurrentAnimal);
-            // Also stores the remaining return taps when the animal is away or asleep. This must
-            // come after fieldMng is assigned, which it reuses.
+            // Also stores the remaining return taps when the animal is away or asleep.
             SaveReturnTapNum(animal);
 
             Debug.LogWarning("SaveData \nQuitSceneState=" + fieldMng.currentSceneState + "\nanimalChara=" + animal.animalChara + "\ngrowthGene=" + animal.generation + "\nanimaState=" + fieldMng.animalMng.currentAnimalState + "\ncurrenPos=" + animal.transform.position);
